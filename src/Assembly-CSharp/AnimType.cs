@@ -1,0 +1,1 @@
+public enum AnimType{inAnim,outAnim}

@@ -1,0 +1,1 @@
+public enum ButtonStates {active, inactive, over}

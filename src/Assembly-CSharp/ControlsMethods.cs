@@ -1,0 +1,1 @@
+public enum ControlsMethods {computer, tilt, touch, slide}

@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+[RequireComponent(typeof(GameStateManager))]
+public class GameStateUpgradable : Upgradable
+{
+    private GameStateManager gameStateManager;
+
+    public GameStateUpgradable() { }
+
+    public virtual void Awake() => gameStateManager = (GameStateManager)GetComponent(typeof(GameStateManager));
+
+    public virtual void OnUpgrade(float val) => gameStateManager.initialLife = checked((int)val);
+
+    public void Main() { }
+}

@@ -1,0 +1,1 @@
+public enum GameStates {standard, dash, slomo, endgame, startgame, pause, menu}

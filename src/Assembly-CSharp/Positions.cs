@@ -1,0 +1,1 @@
+public enum Positions {leftTop, rightTop, centerTop, leftBottom, rightBottom, centerBottom, centerCenter, leftCenter, rightCenter}

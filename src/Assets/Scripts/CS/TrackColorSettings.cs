@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TrackColorSettings : MonoBehaviour {
+
+	public float colorValMultiplier = 1;
+	public float colorSatMultiplier = 1;
+}

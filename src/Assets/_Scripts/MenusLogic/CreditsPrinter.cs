@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class CreditsPrinter : MonoBehaviour
+{
+	public StatsManager statsManager;
+
+	public TextMesh myShadow;
+	public TextMesh myShadow2;
+	public string preText;
+
+	public CreditsPrinter()
+	{
+		preText = String.Empty;
+	}
+
+	public override void Awake()
+	{
+		Print();
+	}
+
+	public override void OnButtonUp(string buttonID)
+	{
+		if(buttonID == "reset_yes")
+		{
+			Print();
+		}
+
+	}
+
+	public override void Print()
+	{
+		statsManager.Awake();
+		((TextMesh) (GetComponent(typeof(TextMesh)))).text = RuntimeServices.op_Addition(preText, statsManager.overallStats.GetMyCredits());
+		if(myShadow)
+		{
+			myShadow.text = ((TextMesh) (GetComponent(typeof(TextMesh)))).text;
+		}
+		if(myShadow2)
+		{
+			myShadow2.text = ((TextMesh) (GetComponent(typeof(TextMesh)))).text;
+		}
+	}
+
+	public override void Main()
+	{
+	}
+}

@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class LockButtonHelper : MonoBehaviour
+{
+	public MainMenuManager mainMenuManager;
+
+	public LockButtonHelper()
+	{
+	}
+
+	public override void Update()
+	{
+        if (mainMenuManager.IsMainMenu() && !GetComponent<Collider>().enabled) GetComponent<Collider>().enabled = true;
+        else if (!mainMenuManager.IsMainMenu() && GetComponent<Collider>().enabled) GetComponent<Collider>().enabled = false;
+	}
+
+	public override void Main()
+	{
+	}
+}

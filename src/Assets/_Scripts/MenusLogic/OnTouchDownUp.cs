@@ -1,0 +1,104 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class OnTouchDownUp : MonoBehaviour
+{
+
+	
+	public RaycastHit lastHit;
+
+	
+	public GameObject lastGameObject;
+
+	public OnTouchDownUp()
+	{
+	}
+
+	public override void Update()
+	{
+		RaycastHit hit = default(RaycastHit);
+		for(int i = 0; i < Input.touchCount; i = checked(i + 1))
+		{
+			if(Input.GetTouch(i).phase == TouchPhase.Began)
+			{
+				Ray ray = camera.ScreenPointToRay((Vector3) Input.GetTouch(i).position);
+				if(Physics.Raycast(ray, out hit))
+				{
+					// this is mouse down simulation
+					hit.transform.gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+
+					lastGameObject = hit.transform.gameObject;
+					lastHit = hit;
+				}
+			}
+			else
+			{
+				// this is mouse up simulation
+
+
+				if(Input.GetTouch(i).phase == TouchPhase.Ended)
+				{
+					if((bool) (camera))
+					{
+						Ray ray2 = default(Ray);
+						ray2 = camera.ScreenPointToRay((Vector3) Input.GetTouch(i).position);
+						if(Physics.Raycast(ray2, out hit))
+						{
+							if((bool) (hit.transform))
+							{
+								if((bool) (hit.transform.gameObject))
+								{
+									hit.transform.gameObject.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+									hit.transform.gameObject.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+									lastHit = hit;
+								}
+							}
+							
+						}
+						else if(!RuntimeServices.EqualityOperator(lastHit, null))
+						{
+							if((bool) (lastHit.transform))
+							{
+								if((bool) (lastHit.transform.gameObject))
+								{
+									lastHit.transform.gameObject.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+								}
+							}
+						}
+					}
+				}
+				else if(Input.GetTouch(i).phase == TouchPhase.Moved || Input.GetTouch(i).phase == TouchPhase.Stationary)
+				{
+					Ray ray3 = camera.ScreenPointToRay((Vector3) Input.GetTouch(i).position);
+					if(Physics.Raycast(ray3, out hit))
+					{
+						if((bool) (lastGameObject))
+						{
+							if(hit.transform.gameObject == lastGameObject)
+							{
+								// this is mouse drag
+								hit.transform.gameObject.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
+								lastHit = hit;
+							}
+							else if((bool) (lastGameObject) && hit.transform.gameObject != lastGameObject)
+							{
+								lastGameObject.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+							}
+						}
+					}
+					else if((bool) (lastGameObject))
+					{
+						lastGameObject.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+						lastGameObject = null;
+					}
+				}
+			}
+		}
+	}
+
+	public override void Main()
+	{
+	}
+}

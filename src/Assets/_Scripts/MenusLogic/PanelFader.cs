@@ -1,0 +1,175 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class PanelFader : MonoBehaviour
+{
+	public Renderer[] objectsToFade;
+	public bool useSharedMaterials;
+	public float fadeInSpeed;
+	public float fadeOutSpeed;
+	public float minAlpha;
+	public float maxAlpha;
+	private bool isAppearing;
+	private bool isDisappearing;
+	private bool isFull;
+	private bool isZero;
+
+	public PanelFader()
+	{
+		useSharedMaterials = true;
+		fadeInSpeed = 0.1f;
+		fadeOutSpeed = 0.1f;
+		maxAlpha = 1f;
+	}
+
+	public override void Awake()
+	{
+	}
+
+	public override void Update()
+	{
+		Material val = null;
+		if(isAppearing)
+		{
+			for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
+			{
+				objectsToFade[i].gameObject.active = true;
+				if(useSharedMaterials)
+				{
+					val = objectsToFade[i].sharedMaterial;
+				}
+				else
+				{
+					val = objectsToFade[i].material;
+				}
+				float num = val.color.a + fadeInSpeed * Time.deltaTime;
+				Color color = val.color;
+				color.a = num;
+				val.color = color;
+				if(!(val.color.a < maxAlpha))
+				{
+					float num3 = maxAlpha;
+					Color color3 = val.color;
+					color3.a = num3;
+					val.color = color3;
+					isAppearing = false;
+					isFull = true;
+					isZero = false;
+				}
+			}
+		}
+		if(isDisappearing)
+		{
+			for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
+			{
+				if(useSharedMaterials)
+				{
+					val = objectsToFade[i].sharedMaterial;
+				}
+				else
+				{
+					val = objectsToFade[i].material;
+				}
+				float num5 = val.color.a - fadeOutSpeed * Time.deltaTime;
+				Color color5 = val.color;
+				color5.a = num5;
+				val.color = color5;
+				if(!(val.color.a > minAlpha))
+				{
+					float num7 = minAlpha;
+					Color color7 = val.color;
+					color7.a = num7;
+					val.color = color7;
+					isDisappearing = false;
+					objectsToFade[i].gameObject.active = false;
+					isZero = true;
+					isFull = false;
+					gameObject.active = false;
+				}
+			}
+		}
+	}
+
+	public override void SetOff()
+	{
+		Material val = null;
+		for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
+		{
+
+			if(useSharedMaterials)
+			{
+				val = objectsToFade[i].sharedMaterial;
+			}
+			else
+			{
+				val = objectsToFade[i].material;
+			}
+			float num = minAlpha;
+			Color color = val.color;
+			color.a = num;
+			val.color = color;
+			objectsToFade[i].gameObject.active = false;
+		}
+		gameObject.active = false;
+		isZero = true;
+		isFull = false;
+	}
+
+	public override void SetOn()
+	{
+		Material val = null;
+		for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
+		{
+			if(useSharedMaterials)
+			{
+				val = objectsToFade[i].sharedMaterial;
+			}
+			else
+			{
+				val = objectsToFade[i].material;
+			}
+			float num = maxAlpha;
+			Color color = val.color;
+			color.a = num;
+			val.color = color;
+			objectsToFade[i].gameObject.active = true;
+		}
+		gameObject.active = true;
+		isFull = true;
+		isZero = false;
+	}
+
+	public override void FadeIn()
+	{
+		gameObject.active = true;
+		for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
+		{
+			objectsToFade[i].gameObject.active = true;
+		}
+		isAppearing = true;
+		isDisappearing = false;
+	}
+
+	public override void FadeOut()
+	{
+		isAppearing = false;
+		isDisappearing = true;
+	}
+
+	public override bool IsFull()
+	{
+		return isFull;
+	}
+
+	public override bool IsZero()
+	{
+		return isZero;
+	}
+
+	public override void Main()
+	{
+	}
+}

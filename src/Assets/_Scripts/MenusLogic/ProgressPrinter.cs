@@ -1,0 +1,33 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class ProgressPrinter : MonoBehaviour
+{
+	public StatsManager statsManager;
+
+	public ProgressPrinter()
+	{
+	}
+
+	public override void Awake()
+	{
+		statsManager.Awake();
+		((TextMesh) (GetComponent(typeof(TextMesh)))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("progress: ", statsManager.overallStats.GetObjectivesProgress()), "%");
+	}
+
+	public override void OnButtonUp(string buttonID)
+	{
+		if(buttonID == "reset_yes")
+		{
+			statsManager.Awake();
+			((TextMesh) (GetComponent(typeof(TextMesh)))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("progress: ", statsManager.overallStats.GetObjectivesProgress()), "%");
+		}
+
+	}
+
+	public override void Main()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Upgradable : MonoBehaviour {
+	public virtual void Awake(){
+	}
+	public virtual void OnUpgrade(float val){}
+}
