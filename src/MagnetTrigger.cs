@@ -16,7 +16,7 @@ public class MagnetTrigger : StateChangeListener
 	
 	private MusicPlayer musicPlayer;
 	
-    public override void Awake()
+    public virtual void Awake()
     {
     	if (!wasAwaken)
     	{

@@ -21,7 +21,7 @@ public class ObjectivesSet
 	public virtual void AwakeMe(Objective[] objs)
 	{
 		if (id1 == id2 || id1 == id3 || id2 == id3)
-			Debug.LogWarning("All objectives in a set must have different ID");
+			UnityEngine.Debug.LogWarning("All objectives in a set must have different ID");
 		
 		for (int i = 0; i < objs.Length; i++)
 		{
@@ -48,7 +48,7 @@ public class ObjectivesSet
 		}
 		
 		if (!isSet1 || !isSet2 || !isSet3)
-			Debug.LogWarning("One of the IDs for objectives set is invalid");
+			UnityEngine.Debug.LogWarning("One of the IDs for objectives set is invalid");
 	}
 
 	public virtual Objective GetObjective1()

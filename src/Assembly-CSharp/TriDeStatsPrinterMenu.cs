@@ -32,7 +32,7 @@ public class TriDeStatsPrinterMenu : TriDeStatsPrinter {
 		stats[7].caption = "objectives progress";
 		stats[7].val = s.GetObjectivesProgress() + "%";
 	}
-	public override void OnButtonUp(string buttonID){
+	public virtual void OnButtonUp(string buttonID){
 		if (buttonID == "stats"){
 			PrepareStats();
 			this.PrepareTextMeshes();

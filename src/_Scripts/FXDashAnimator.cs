@@ -13,7 +13,7 @@ public class FXDashAnimator : StateChangeListener {
 	
 	private Color[] emittersCurColor;
 
-	public override void Awake () {
+	public virtual void Awake () {
 		emittersCurColor= new Color[emitters.Length];
 		for(var i=0; i<emitters.Length; i++){
 			emittersCurColor[i] = emitters[i].renderer.sharedMaterial.GetColor("_TintColor");
@@ -22,7 +22,7 @@ public class FXDashAnimator : StateChangeListener {
 		}
 	}
 
-	public override void Update () {
+	public virtual void Update () {
 	
 		if(isAppearing){
 			
@@ -85,7 +85,7 @@ public class FXDashAnimator : StateChangeListener {
 		}
 	}
 	
-	public override void willAppear (bool willIt) { 
+	public virtual void willAppear (bool willIt) { 
 		if(willIt){
 			isAppearing = true;
 			isDisappearing = false;

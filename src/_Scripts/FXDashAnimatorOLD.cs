@@ -20,7 +20,7 @@ public class FXDashAnimatorOLD : StateChangeListener {
 	private bool isAppearing;
 	private bool isDisappearing;
 
-	public override void Awake () {
+	public virtual void Awake () {
 		var newY = transform.localScale.x;
 		var s = transform.localScale;
 		s.y = newY;
@@ -38,7 +38,7 @@ public class FXDashAnimatorOLD : StateChangeListener {
 		transform.GetChild(0).renderer.sharedMaterial.color = c;
 	}
 	
-	public override void Update () {
+	public virtual void Update () {
 		
 		var newX = component1.sharedMaterial.mainTextureOffset.x + speed * Time.deltaTime;
 		var o = component1.sharedMaterial.mainTextureOffset;
@@ -104,7 +104,7 @@ public class FXDashAnimatorOLD : StateChangeListener {
 		}
 	}
 	
-	public override void willAppear (bool willIt) { 
+	public virtual void willAppear (bool willIt) { 
 		if(willIt){
 			isAppearing = true;
 			isDisappearing = false;

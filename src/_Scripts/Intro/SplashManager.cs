@@ -42,7 +42,7 @@ public class SplashManager : MonoBehaviour {
 	}
 	
 	public void OnGUI () {
-		if(!aTexture) Debug.LogError("Assign a Texture in the inspector.");
+		if(!aTexture) UnityEngine.Debug.LogError("Assign a Texture in the inspector.");
 	}
 	
 }

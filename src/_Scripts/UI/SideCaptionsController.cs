@@ -161,7 +161,7 @@ public class SideCaptionsController : MonoBehaviour {
 			captionCounter = time;
 		}
 		else
-		Debug.LogWarning("There is no offset specified for a following caption: " + id);
+		UnityEngine.Debug.LogWarning("There is no offset specified for a following caption: " + id);
 	}
 	
 	public void SetDefaultCaption (string id) {

@@ -46,7 +46,7 @@ public class SpecialStatesManager : MonoBehaviour
 		}
 		if (gameStateManager == null)
 		{
-			Debug.LogError("SpecialStatesManager can't find GameStateManager!");
+			UnityEngine.Debug.LogError("SpecialStatesManager can't find GameStateManager!");
 		}
         minDashEnergy = (dashEnergyConsumption / consumeEnergyEvery) * minDashTime;
         minSlomoEnergy = (slomoEnergyConsumption / consumeEnergyEvery) * minSlomoTime;

@@ -16,12 +16,12 @@ public class CreditsPrinter : MonoBehaviour
 		preText = String.Empty;
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		Print();
 	}
 
-	public override void OnButtonUp(string buttonID)
+	public virtual void OnButtonUp(string buttonID)
 	{
 		if(buttonID == "reset_yes")
 		{
@@ -30,7 +30,7 @@ public class CreditsPrinter : MonoBehaviour
 
 	}
 
-	public override void Print()
+	public virtual void Print()
 	{
 		statsManager.Awake();
 		((TextMesh) (GetComponent(typeof(TextMesh)))).text = RuntimeServices.op_Addition(preText, statsManager.overallStats.GetMyCredits());
@@ -44,7 +44,7 @@ public class CreditsPrinter : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

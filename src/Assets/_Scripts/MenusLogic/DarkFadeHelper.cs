@@ -11,7 +11,7 @@ public class DarkFadeHelper : StateChangeListener
 	{
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		darkFade = (PanelFader) (GetComponent("PanelFader"));
 		darkFade.SetOff();
@@ -29,7 +29,7 @@ public class DarkFadeHelper : StateChangeListener
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -14,12 +14,12 @@ public class DashSlomoButtonController : MonoBehaviour
 	{
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		initialScale = transform.localScale;
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		if(gameStateManager.GetGameState() == stateWhenActive)
 		{
@@ -33,7 +33,7 @@ public class DashSlomoButtonController : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

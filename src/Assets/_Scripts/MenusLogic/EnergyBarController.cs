@@ -24,7 +24,7 @@ public class EnergyBarController : MonoBehaviour
 
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		singleBars = new Transform[transform.childCount];
 		int i = 0;
@@ -41,15 +41,15 @@ public class EnergyBarController : MonoBehaviour
 			UnityRuntimeServices.Update(enumerator, t);
 			i = checked(i + 1);
 		}
-		howManyStates = checked(((Array) singleBars).Length * singleBarStates);
+		howManyStates = checked(((System.Array) singleBars).Length * singleBarStates);
 		wasAwaken = true;
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 	}
 
-	public override void SetupEnergyBar(float _max, float _localMax)
+	public virtual void SetupEnergyBar(float _max, float _localMax)
 	{
 		if(!wasAwaken)
 		{
@@ -63,13 +63,13 @@ public class EnergyBarController : MonoBehaviour
 
 		localMaxIndex = int1 / singleBarStates;
 
-		for(int i = localMaxIndex; i < ((Array) singleBars).Length; i = checked(i + 1))
+		for(int i = localMaxIndex; i < ((System.Array) singleBars).Length; i = checked(i + 1))
 		{
 			singleBars[i].gameObject.active = false;
 		}
 	}
 
-	public override void SetEnergy(float current)
+	public virtual void SetEnergy(float current)
 	{
 		int int1 = checked((int) Mathf.Round(current / max * howManyStates));
 		int numberOfFullBars = int1 / singleBarStates;
@@ -81,7 +81,7 @@ public class EnergyBarController : MonoBehaviour
 			val.y = num;
 			singleBars[i].renderer.material.mainTextureOffset = val;
 		}
-		if(numberOfFullBars < ((Array) singleBars).Length)
+		if(numberOfFullBars < ((System.Array) singleBars).Length)
 		{
 			float num3 = texSingleOffset * checked(singleBarStates - int1 % singleBarStates) - texSingleOffset;
 
@@ -98,7 +98,7 @@ public class EnergyBarController : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -13,7 +13,7 @@ public class IngameMenuManager : MonoBehaviour
 	{
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		if((bool) (GameObject.Find("MusicPlayer")))
 		{
@@ -21,11 +21,11 @@ public class IngameMenuManager : MonoBehaviour
 		}
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 	}
 
-	public override void OnButtonUp(string buttonID)
+	public virtual void OnButtonUp(string buttonID)
 	{
 		switch(buttonID)
 		{
@@ -92,7 +92,7 @@ public class IngameMenuManager : MonoBehaviour
 		}
 	}
 
-	public override void CheckExternalStuff()
+	public virtual void CheckExternalStuff()
 	{
 		if((bool) (externalManagerIngame))
 		{
@@ -110,7 +110,7 @@ public class IngameMenuManager : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

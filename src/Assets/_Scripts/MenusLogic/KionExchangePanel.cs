@@ -19,7 +19,7 @@ public class KionExchangePanel : MonoBehaviour
 		panel_active = false;
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		csScript = (cs_ExternalManager) (GetComponent(typeof(cs_ExternalManager)));
 		gameObject.active = false;
@@ -27,21 +27,21 @@ public class KionExchangePanel : MonoBehaviour
 		panel_active = false;
 	}
 
-	public override void activate()
+	public virtual void activate()
 	{
 		panel_active = true;
 		gameObject.active = true;
 		bg.gameObject.active = true;
 	}
 
-	public override void deactivate()
+	public virtual void deactivate()
 	{
 		gameObject.active = false;
 		bg.gameObject.active = false;
 		buttonData.buttons_active = false;
 	}
 
-	public override void OnGUI()
+	public virtual void OnGUI()
 	{
 		GUI.skin = mySkin;
 
@@ -119,11 +119,11 @@ public class KionExchangePanel : MonoBehaviour
 		}
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

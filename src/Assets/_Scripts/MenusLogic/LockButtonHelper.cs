@@ -10,13 +10,13 @@ public class LockButtonHelper : MonoBehaviour
 	{
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
         if (mainMenuManager.IsMainMenu() && !GetComponent<Collider>().enabled) GetComponent<Collider>().enabled = true;
         else if (!mainMenuManager.IsMainMenu() && GetComponent<Collider>().enabled) GetComponent<Collider>().enabled = false;
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

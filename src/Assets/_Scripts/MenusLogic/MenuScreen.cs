@@ -14,16 +14,16 @@ public class MenuScreen : MonoBehaviour
 	{
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		animator = (UIPanelAnimator) (GetComponent(typeof(UIPanelAnimator)));
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -16,7 +16,7 @@ public class OnTouchDownUp : MonoBehaviour
 	{
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		RaycastHit hit = default(RaycastHit);
 		for(int i = 0; i < Input.touchCount; i = checked(i + 1))
@@ -98,7 +98,7 @@ public class OnTouchDownUp : MonoBehaviour
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

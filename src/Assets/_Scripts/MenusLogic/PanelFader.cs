@@ -25,11 +25,11 @@ public class PanelFader : MonoBehaviour
 		maxAlpha = 1f;
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		Material val = null;
 		if(isAppearing)
@@ -93,7 +93,7 @@ public class PanelFader : MonoBehaviour
 		}
 	}
 
-	public override void SetOff()
+	public virtual void SetOff()
 	{
 		Material val = null;
 		for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
@@ -118,7 +118,7 @@ public class PanelFader : MonoBehaviour
 		isFull = false;
 	}
 
-	public override void SetOn()
+	public virtual void SetOn()
 	{
 		Material val = null;
 		for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
@@ -142,7 +142,7 @@ public class PanelFader : MonoBehaviour
 		isZero = false;
 	}
 
-	public override void FadeIn()
+	public virtual void FadeIn()
 	{
 		gameObject.active = true;
 		for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
@@ -153,23 +153,23 @@ public class PanelFader : MonoBehaviour
 		isDisappearing = false;
 	}
 
-	public override void FadeOut()
+	public virtual void FadeOut()
 	{
 		isAppearing = false;
 		isDisappearing = true;
 	}
 
-	public override bool IsFull()
+	public virtual bool IsFull()
 	{
 		return isFull;
 	}
 
-	public override bool IsZero()
+	public virtual bool IsZero()
 	{
 		return isZero;
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -11,13 +11,13 @@ public class ProgressPrinter : MonoBehaviour
 	{
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		statsManager.Awake();
 		((TextMesh) (GetComponent(typeof(TextMesh)))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("progress: ", statsManager.overallStats.GetObjectivesProgress()), "%");
 	}
 
-	public override void OnButtonUp(string buttonID)
+	public virtual void OnButtonUp(string buttonID)
 	{
 		if(buttonID == "reset_yes")
 		{
@@ -27,7 +27,7 @@ public class ProgressPrinter : MonoBehaviour
 
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -58,13 +58,13 @@ public class CraftSkinManager : ButtonListener {
 	public TextMesh lock3UpTextShadow;
 	
 
-	public override void Update () {
+	public virtual void Update () {
 		
 	}
 	
 	//@Events
 	//-------
-	public override void Awake()
+	public virtual void Awake()
 	{
 		
 		Load();
@@ -75,7 +75,7 @@ public class CraftSkinManager : ButtonListener {
 		
 	}
 
-	public override void OnButtonChoiceChange (ButtonWithChoice buttonWithChoice) {
+	public virtual void OnButtonChoiceChange (ButtonWithChoice buttonWithChoice) {
 		
 		if(buttonWithChoice.buttonID=="craft_skin")
 		{

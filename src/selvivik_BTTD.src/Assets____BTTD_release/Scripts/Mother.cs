@@ -147,7 +147,7 @@ public void Update () {
 						bastardsTypes[ bast.block[k].GetWhichIndex() ].BecomeBlocked(bast.block[k].howLong); 
 				}
 				//if no dead bast found and his "how many" is higher than 0, we have a problem
-				else if (deadBastardID == -1 && bast.howManyInstances > 0) Debug.LogWarning("I'm out of dead instances! Bastard type " + bast.name);
+				else if (deadBastardID == -1 && bast.howManyInstances > 0) UnityEngine.Debug.LogWarning("I'm out of dead instances! Bastard type " + bast.name);
 		}
 	}
 	
