@@ -277,6 +277,8 @@ public class CraftController : MonoBehaviour
 			
 		var _gameState = gameStateManager.GetGameState();
 		
+		var orbCollected = other.tag == "SmallGoodie" && (other.GetComponent(typeof(MoveAlongTrack)) as MoveAlongTrack).isActive;
+		
 		if (other.tag == "BigGoodie" || other.tag == "BigGoodieHealth")
 		{
 			if ((other.GetComponent(typeof(MoveAlongTrack)) as MoveAlongTrack).isActive)
@@ -329,6 +331,17 @@ public class CraftController : MonoBehaviour
 			forNearMiss = (other.GetComponent(typeof(NearMissZoneController)) as NearMissZoneController).GetOwner();
 
 		}	
+		
+		//ion orb: energy, the race's counts, a kion; the orb goes back to mother
+		if (orbCollected)
+		{
+			specialStatesManager.AddEnergyPortion();
+			gameStateManager.statsManager.raceStats.AddEnergyCells(1);
+			if (_gameState == GameStates.slomo) gameStateManager.statsManager.raceStats.AddEnergyCellsFocusCount(1);
+			gameStateManager.statsManager.raceStats.AddCreditsForOrbs(1);
+			gameStateManager.statsManager.overallStats.AddMyCredits(1);
+			other.gameObject.SendMessage("OnDeath", SendMessageOptions.DontRequireReceiver);
+		}
 
 	}
 

@@ -34,5 +34,10 @@ public class Play : IDisposable
 	public static T Find<T>() where T : Component => Engine.live.Select(g => g.GetComponent<T>()).FirstOrDefault(c => c);
 	public static string State => Find<GameStateManager>().GetGameState().ToString();
 
-	public void Dispose() => File.Delete(prefs);
+	// No script of the game failed on the way.
+	public void Dispose()
+	{
+		File.Delete(prefs);
+		Assert.Empty(Engine.errors);
+	}
 }

@@ -13,6 +13,12 @@ namespace Start
 			var settings = Shared.Settings();
 			var music = Shared.Music(settings);
 
+			// The platform's services, woken before the achievements that they submit.
+			var extGo = Obj("ExternalManagerIngame");
+			var ext = Add<ExternalManagerIngame>(extGo);
+			Add<cs_ExternalManager>(extGo);
+			ext.settingsManager = settings;
+
 			// The managers. The upgrades are applied first, the game state is set last (see the Scene returned).
 			var gm = Obj("GameManager");
 			var upgrades = Shared.Upgrades(gm);
@@ -43,10 +49,6 @@ namespace Start
 			ssm.settingsManager = settings;
 			ssm.energyPortion = 0.25f;
 
-			var extGo = Obj("ExternalManagerIngame");
-			var ext = Add<ExternalManagerIngame>(extGo);
-			Add<cs_ExternalManager>(extGo);
-			ext.settingsManager = settings;
 			achievements.externalManagerIngame = ext;
 
 			// The camera and its crane; the crane's intro plays when the scene loads.
@@ -105,15 +107,15 @@ namespace Start
 			var craft = Obj("Craft");
 			var choice = Add<CraftChoiceManager>(craft);
 			var craftEffects = Add<EffectTrigger>(craft);
-			var cc = Add<CraftController>(craft);
-			Add<BoxCollider>(craft).size = new Vector3(1.5f, 0.5f, 2);
-			Add<CraftUpgradable>(craft);
-			var controls = Add<ControlsManager>(craft);
+			var controls = Add<ControlsManager>(craft);   // the input, read before the craft moves
 			var keys = Add<ComputerMovement>(craft);
 			Add<AccelerometerMovement>(craft);
 			Add<cs_ExternalManager>(craft);
 			var touch = Add<TouchMovement>(craft);
 			var slideMovement = Add<SlideMovement>(craft);
+			var cc = Add<CraftController>(craft);
+			Add<BoxCollider>(craft).size = new Vector3(1.5f, 0.5f, 2);
+			Add<CraftUpgradable>(craft);
 			choice.settingsManager = settings;
 			choice.crafts = Enumerable.Range(1, 3).Select(i =>
 			{
@@ -126,6 +128,7 @@ namespace Start
 			}).ToArray();
 			choice.deadCrafts = Enumerable.Range(1, 3).Select(i => Wreck("CraftWreck" + i)).ToArray();
 			craftEffects.effect = Sparkle();
+			craftEffects.floatingText = Floating();
 			var magnet = Obj("Magnet", craft.transform);
 			Add<SphereCollider>(magnet).radius = 1;
 			var magnetTrigger = Add<MagnetTrigger>(magnet);
@@ -202,7 +205,7 @@ namespace Start
 			health.howManyInstances = 3;
 			Rates(health, 10, 15, 8, 10);
 			var orb = Piece<ShredBirthController>("Orb", "SmallGoodie", 14, null, null, floating);
-			orb.howManyInstances = 30;
+			orb.howManyInstances = 40;
 			Rates(orb, 0.3f, 0.3f, 0.2f, 0.2f);
 			Object.Destroy(orb.GetComponent<BoxCollider>());
 			Add<SphereCollider>(orb.gameObject).radius = 0.25f;

@@ -9,9 +9,9 @@ public class GameStateUpgradable : Upgradable
 
     public GameStateUpgradable() { }
 
-    public virtual void Awake() => gameStateManager = (GameStateManager)GetComponent(typeof(GameStateManager));
+    public override void Awake() => gameStateManager = (GameStateManager)GetComponent(typeof(GameStateManager));
 
-    public virtual void OnUpgrade(float val) => gameStateManager.initialLife = checked((int)val);
+    public override void OnUpgrade(float val) => gameStateManager.initialLife = checked((int)val);
 
     public void Main() { }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
 	public class Object
 	{
 		static int lastId;
-		internal readonly int id = ++lastId;
+		internal int id = ++lastId;
 		internal bool destroyed;
 		string objectName = "";
 
@@ -35,7 +35,12 @@ namespace UnityEngine
 		public static void Destroy(Object obj) => Engine.Destroy(obj);
 		public static void DontDestroyOnLoad(Object target) => Engine.KeepOnLoad(target);
 
-		internal Object CopyFields() => (Object)MemberwiseClone();
+		internal Object CopyFields()
+		{
+			var copy = (Object)MemberwiseClone();
+			copy.id = ++lastId;
+			return copy;
+		}
 	}
 
 	public sealed class GameObject : Object

@@ -26,7 +26,7 @@ public class SlideController : MonoBehaviour {
 	public void Awake () {
 		settingsManager.Awake();
 		
-		if(settingsManager.iControlsScheme == ControlSchemes.touch) {
+		if(settingsManager.iControlsScheme == ControlSchemes.slide) {
 			gameObject.SetActiveRecursively(true);
 			
 			CalculatePixelWidth();
