@@ -42,12 +42,13 @@ namespace Start
 	{
 		public const float FrameTime = 1 / 60f;
 		readonly Settings settings;
-		readonly TextWriter output;
+		readonly TextWriter output, errors;
 
-		public Game(Settings settings, TextWriter output)
+		public Game(Settings settings, TextWriter output, TextWriter errors)
 		{
 			this.settings = settings;
 			this.output = output;
+			this.errors = errors;
 			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			Engine.Reset();
 			Input.axes.Clear();
@@ -132,7 +133,7 @@ namespace Start
 			}
 			catch (Exception e) when (e is ArgumentException || e is FormatException)
 			{
-				Console.Error.WriteLine("error: " + e.Message);
+				errors.WriteLine("error: " + e.Message);
 			}
 			return true;
 		}

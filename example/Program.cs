@@ -15,7 +15,7 @@ namespace Start
 				Console.Error.WriteLine("error: " + e.Message);
 				return 2;
 			}
-			var game = new Game(settings, Console.Out);
+			var game = new Game(settings, Console.Out, Console.Error);
 			string line;
 			while ((line = Console.ReadLine()) != null && game.Command(line)) { }
 			return 0;

@@ -12,14 +12,21 @@ public class Play : IDisposable
 {
 	public readonly string prefs = Path.GetTempFileName();
 	readonly StringWriter output = new StringWriter();
+	public readonly StringWriter errors = new StringWriter();
 	public Game game;
 
 	public Play(string scene = "MainMenu", bool computer = false, string prefsText = null, int seed = 7)
 	{
 		if (prefsText != null) File.WriteAllText(prefs, prefsText);
+		Restart(scene, computer, seed);
+	}
+
+	// A new run of the start, with the same PlayerPrefs file.
+	public void Restart(string scene = "MainMenu", bool computer = false, int seed = 7)
+	{
 		buttonData.buttons_active = true;
 		cs_ExternalManager.calls.Clear();
-		game = new Game(new Settings { seed = seed, prefs = prefs, computer = computer, scene = scene }, output);
+		game = new Game(new Settings { seed = seed, prefs = prefs, computer = computer, scene = scene }, output, errors);
 	}
 
 	// Runs the commands and answers what `show` printed last.
@@ -34,10 +41,11 @@ public class Play : IDisposable
 	public static T Find<T>() where T : Component => Engine.live.Select(g => g.GetComponent<T>()).FirstOrDefault(c => c);
 	public static string State => Find<GameStateManager>().GetGameState().ToString();
 
-	// No script of the game failed on the way.
+	// No script of the game failed on the way, and the start took every command.
 	public void Dispose()
 	{
 		File.Delete(prefs);
 		Assert.Empty(Engine.errors);
+		Assert.Equal("", errors.ToString());
 	}
 }

@@ -31,9 +31,10 @@ namespace Start
 			Clips(crane, 1, "menucamcrane_first_to_second", "menucamcrane_second_to_third", "menucamcrane_second_to_first",
 				"menucamcrane_third_to_second", "menucamcrane_third_to_first");
 
-			var mmm = Add<MainMenuManager>(Obj("MainMenuManager"));
+			// The skins are set up before the menu shows the skin button, whose choice they take.
 			var skins = Add<CraftSkinManager>(Obj("CraftSkinManager"));
 			reset.craftSkinManager = skins;
+			var mmm = Add<MainMenuManager>(Obj("MainMenuManager"));
 			var tutorial = Add<TutorialManager>(Obj("TutorialManager"));
 			var upgradeConf = Add<UpgradeConfigurer>(Obj("UpgradeConfigurer"));
 			var perkConf = Add<PerkConfigurer>(Obj("PerkConfigurer"));
@@ -80,7 +81,7 @@ namespace Start
 			}).ToArray();
 			var lockTexts = locks.SelectMany((b, i) => new[] { Text("lock" + (i + 1) + " text", b.transform, "", 0, 1), Text("lock" + (i + 1) + " shadow", b.transform, "", 0.05f, 0.95f) }).ToArray();
 
-			// Screens.
+			// Screens. A screen's configurer is its last child: its OnEnable follows the activation of the rest.
 			MenuScreen Screen(string id)
 			{
 				var go = Obj(id, null);
@@ -152,6 +153,7 @@ namespace Start
 			upgradeConf.energyDesc = Text("energy price", t, "", 5, 3);
 			upgradeConf.magnetDesc = Text("magnet price", t, "", 5, 1);
 			upgradeConf.agilityDesc = Text("agility price", t, "", 5, -1);
+			upgradeConf.transform.parent = t;
 			var upgradeEnsure = Screen("upgrade_ensure");
 			upgradeConf.happyText = Text("upgrade question", upgradeEnsure.transform, "", 0, 3);
 			Button("upgradeconf_yes", upgradeEnsure.transform, -3, -3, "yes", upgradeConf);
@@ -179,6 +181,7 @@ namespace Start
 			perkConf.scoreQuant = Text("score quantity", t, "", 7, 3);
 			perkConf.reactorQuant = Text("reactor quantity", t, "", 7, 1);
 			perkConf.headQuant = Text("head quantity", t, "", 7, -1);
+			perkConf.transform.parent = t;
 			var perkEnsure = Screen("perks_ensure");
 			perkConf.happyText = Text("perk question", perkEnsure.transform, "", 0, 3);
 			Button("perkconf_yes", perkEnsure.transform, -3, -3, "yes", perkConf);
