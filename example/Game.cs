@@ -131,7 +131,7 @@ namespace Start
 					default: throw new ArgumentException("unknown command '" + w[0] + "'");
 				}
 			}
-			catch (Exception e) when (e is ArgumentException || e is FormatException)
+			catch (ArgumentException e)
 			{
 				errors.WriteLine("error: " + e.Message);
 			}
@@ -140,8 +140,9 @@ namespace Start
 
 		static float Number(string[] w, int i)
 		{
-			if (w.Length <= i) throw new ArgumentException("'" + w[0] + "' needs a number");
-			return float.Parse(w[i], CultureInfo.InvariantCulture);
+			if (w.Length <= i || !float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out var n))
+				throw new ArgumentException("'" + w[0] + "' needs a number");
+			return n;
 		}
 
 		// A click on the button's collider, as Unity sends it.

@@ -87,7 +87,6 @@ public class MenuTests
 		Assert.Contains("craft1lock: unlock for 1000 kions", locked);
 		Assert.Contains("lock1 text: color scheme 2", locked);
 		Assert.Equal(ButtonStates.inactive, skins.raceNowBut.GetButtonState());
-		Assert.Same(skins.craft1Skins[1], skins.craft1Renderer.sharedMaterial.GetTexture("_MainTex"));
 		Assert.Contains("unlock question: are you sure  you want to spend 1000 kions", play.Do("tap craft1lock\nwait 1\nshow"));
 		var unlocked = play.Do("tap unlockconf_yes\nwait 1\nshow");
 		Assert.Contains("kions: kions: 500", unlocked);
@@ -266,5 +265,24 @@ public class MenuTests
 		Assert.Contains("shields price: Upgrade: 1000", play.Do("tap upgrades\nwait 1\nshow"));
 		Assert.Contains("head quantity: x10", play.Do("tap upgrades_back\nwait 1\ntap perks\nwait 1\nshow"));
 		Assert.Contains("controls: touch", play.Do("tap perks_back\nwait 1\ntap options\nwait 1\nshow"));
+	}
+}
+
+public class ShopRuleTests
+{
+	[Fact]
+	public void KionsExactlyAtThePriceAffordItAndOneLessDoesNot()
+	{
+		foreach (var (credits, answer) in new[] { (1000, "question"), (999, "refusal") })
+		{
+			using var play = new Play(prefsText: "int myCredits " + credits + "\nint upgradesSaved 1\nint upgrade0CurLevel 1\n");
+			Assert.Contains("unlock " + answer, play.Do("tap craft_skin\nwait 0.1\ntap craft1lock\nwait 1\nshow"));
+			Assert.Contains("upgrade " + answer, play.Do("tap unlockconf_back\nwait 1\ntap upgrades\nwait 1\ntap shields_upgr\nwait 1\nshow"));
+		}
+		foreach (var (credits, answer) in new[] { (300, "question"), (299, "refusal") })
+		{
+			using var play = new Play(prefsText: "int myCredits " + credits + "\n");
+			Assert.Contains("perk " + answer, play.Do("tap perks\nwait 1\ntap repair_perk\nwait 1\nshow"));
+		}
 	}
 }

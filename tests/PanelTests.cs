@@ -93,6 +93,8 @@ public class PanelTests
 		Assert.Equal(500, overall.GetMyCredits());
 		Assert.Equal(1, overall.GetObjectivesSets());
 		Assert.Contains("reward: Completed! You get 500 kions. New challenges ahead.", play.Do("show"));
+		var printer = Play.Find<TriDeObjectivesPrinter>();
+		Assert.True(printer.objective1Tick.gameObject.active && printer.objective2Tick.gameObject.active && printer.objective3Tick.gameObject.active);
 		play.Do("tap pause\nwait 0.5\ntap pause\nwait 0.5");
 		Assert.Equal(500, overall.GetMyCredits());
 		Assert.Contains("mission: mission 2", play.Do("tap restart\nwait 0.5\nshow"));

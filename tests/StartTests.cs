@@ -31,4 +31,17 @@ public class StartTests
 		Assert.Empty(scripts.Where(t => !types.Contains(t)).Select(t => t.Name));
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void ATouchPressesTheButtonUnderItAndALineTheStartCannotUseIsReported()
+	{
+		using var play = new Play();
+		Assert.Contains("how_to_play: how to play", play.Do("wait 1\ntouch 192 128\nwait 0.1\nuntouch\nwait 1\nshow"));
+		int frames = Time.frameCount;
+		play.Do("jump\ntap nothing\nwait\ntouch 5 x\nwait 1");
+		Assert.Equal(frames + 60, Time.frameCount);
+		Assert.Equal(new[] { "error: unknown command 'jump'", "error: no active button 'nothing'", "error: 'wait' needs a number", "error: 'touch' needs a number" },
+			play.errors.ToString().Split('\n', System.StringSplitOptions.RemoveEmptyEntries).Select(l => l.Trim()));
+		play.errors.GetStringBuilder().Clear();
+	}
 }

@@ -81,6 +81,7 @@ public class StateTests
 		var end = play.Do("wait 3\nshow");
 		Assert.Contains("progress 3: [1/3]", end);
 		Assert.Contains("continue: - press any key -", end);
+		Assert.True(GameObject.Find("DarkFade").GetComponent<Renderer>().sharedMaterial.color.a > 0);
 		var wreck = Race.Craft.GetComponent<EffectTrigger>().GetDeadObjectMainCrack();
 		var cam = Camera.main.transform;
 		Assert.True(Vector3.Distance(cam.rotation * Vector3.forward, (wreck.position - cam.position).normalized) < 0.01f);

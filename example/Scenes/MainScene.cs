@@ -45,11 +45,10 @@ namespace Start
 			levels.levelsSpeeds = new float[] { 10, 12, 14, 16, 18 };
 			achievements.gameStateManager = gsm;
 			achievements.achievements = Shared.Achievements();
+			achievements.externalManagerIngame = ext;
 			ssm.gameStateManager = gsm;
 			ssm.settingsManager = settings;
 			ssm.energyPortion = 0.25f;
-
-			achievements.externalManagerIngame = ext;
 
 			// The camera and its crane; the crane's intro plays when the scene loads.
 			var crane = Obj("Camera Crane Head", null, 0, 4, -10);
@@ -207,8 +206,6 @@ namespace Start
 			var orb = Piece<ShredBirthController>("Orb", "SmallGoodie", 14, null, null, floating);
 			orb.howManyInstances = 40;
 			Rates(orb, 0.3f, 0.3f, 0.2f, 0.2f);
-			Object.Destroy(orb.GetComponent<BoxCollider>());
-			Add<SphereCollider>(orb.gameObject).radius = 0.25f;
 			var orbMagnet = Add<MagnetMovement>(orb.gameObject);
 			orbMagnet.damping = 5;
 			orbMagnet.myRenderer = orb.renderer;
@@ -480,10 +477,11 @@ namespace Start
 			go.tag = tag;
 			go.layer = layer;
 			Look(go);
-			Add<BoxCollider>(go).size = new Vector3(1.6f, 1, 0.4f);
+			if (tag == "SmallGoodie") Add<SphereCollider>(go).radius = 0.25f;
+			else Add<BoxCollider>(go).size = new Vector3(1.6f, 1, 0.4f);
 			var b = Add<T>(go);
 			b.moveAlongTrack = Add<MoveAlongTrack>(go);
-			b.discretePositions = layer != 14 || tag == "BigGoodie";
+			b.discretePositions = tag != "SmallGoodie";
 			var e = Add<EffectTrigger>(go);
 			e.effect = effect;
 			e.deadObject = dead;

@@ -1,6 +1,7 @@
 // Not Unity API: the stand-in's engine room. It keeps what Unity keeps for its frame loop (the live objects,
 // trigger overlaps, playing clips, Invoke'd calls, a pending level load) and calls the scripts' messages by name,
-// the most derived method winning. The frame loop itself is the host's (example/).
+// the most derived method winning. The frame loop itself is the host's (example/). A script's exception, as
+// Debug's lines, goes to standard error once for each distinct text, so that a frame loop does not flood it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,7 +39,7 @@ namespace UnityEngine
 		}
 
 		// Calls the message on this component; false when it has no such method.
-		public static bool Send(Component c, string name, object arg = null, bool hasArg = false)
+		internal static bool Send(Component c, string name, object arg = null, bool hasArg = false)
 		{
 			var m = Receiver(c.GetType(), name, hasArg ? arg?.GetType() ?? typeof(object) : null);
 			if (m == null) return false;
@@ -164,7 +165,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static IEnumerable<GameObject> Tree(GameObject go)
+		static IEnumerable<GameObject> Tree(GameObject go)
 		{
 			yield return go;
 			foreach (var child in go.transform.children.ToArray())

@@ -78,6 +78,7 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class => GetComponent(typeof(T)) as T;
 		public T[] GetComponents<T>() where T : class => components.OfType<T>().ToArray();
 
+		// By the script's name, or the name of a class it derives from.
 		public Component GetComponent(string type)
 		{
 			foreach (var c in components)

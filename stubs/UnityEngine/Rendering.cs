@@ -31,7 +31,6 @@ namespace UnityEngine
 		public Vector2 GetTextureOffset(string propertyName) => offsets.TryGetValue(propertyName, out var o) ? o : new Vector2(0, 0);
 		public void SetTextureOffset(string propertyName, Vector2 offset) => offsets[propertyName] = offset;
 		public void SetTexture(string propertyName, Texture texture) => textures[propertyName] = texture;
-		public Texture GetTexture(string propertyName) => textures.TryGetValue(propertyName, out var t) ? t : null;
 		public bool HasProperty(string propertyName) =>
 			colors.ContainsKey(propertyName) || offsets.ContainsKey(propertyName) || textures.ContainsKey(propertyName);
 	}
@@ -107,17 +106,17 @@ namespace UnityEngine
 			}
 		}
 
-		public float pixelWidth => Screen.width;
-		public float pixelHeight => Screen.height;
+		public int pixelWidth => Screen.width;
+		public int pixelHeight => Screen.height;
 
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
 			var d = p - transform.position;
-			return new Vector3(d.x * pixelsPerUnit + pixelWidth / 2, d.y * pixelsPerUnit + pixelHeight / 2, d.z);
+			return new Vector3(d.x * pixelsPerUnit + pixelWidth / 2f, d.y * pixelsPerUnit + pixelHeight / 2f, d.z);
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 p) =>
-			transform.position + new Vector3((p.x - pixelWidth / 2) / pixelsPerUnit, (p.y - pixelHeight / 2) / pixelsPerUnit, p.z);
+			transform.position + new Vector3((p.x - pixelWidth / 2f) / pixelsPerUnit, (p.y - pixelHeight / 2f) / pixelsPerUnit, p.z);
 
 		public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.forward);
 	}
