@@ -142,10 +142,10 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 				{
 					var ft = f.FieldType;
-					if (f.IsNotSerialized || f.GetValue(o) != null) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute)) || f.GetValue(o) != null) continue;
 					if (ft == typeof(string)) f.SetValue(o, "");
 					else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
-					else if (depth < 4 && ft.IsClass && ft.IsSerializable && ft.Assembly == t.Assembly && !typeof(Object).IsAssignableFrom(ft)
+					else if (depth < 4 && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.Assembly == t.Assembly && !typeof(Object).IsAssignableFrom(ft)
 						&& ft.GetConstructor(Type.EmptyTypes) != null)
 					{
 						var value = Activator.CreateInstance(ft);
