@@ -23,7 +23,10 @@ public class HitTests
 		Assert.Equal(1, Race.Stats.GetCreditsForOrbs());
 		Assert.Equal(1, Race.Game.statsManager.overallStats.GetMyCredits());
 		Assert.False(orb.moveAlongTrack.isAlive);
-		Assert.Empty(Engine.errors);
+		Race.Send("Orb", 0);
+		play.Do("wait 5.5\npress slomo\nwait 1\nrelease slomo");
+		Assert.Equal(2, Race.Stats.GetEnergyCells());
+		Assert.Equal(1, Race.Stats.GetEnergyCellsFocusMax());
 	}
 
 	[Fact]

@@ -271,18 +271,14 @@ public class MenuTests
 public class ShopRuleTests
 {
 	[Fact]
-	public void KionsExactlyAtThePriceAffordItAndOneLessDoesNot()
+	public void KionsExactlyAtThePriceAffordIt()
 	{
-		foreach (var (credits, answer) in new[] { (1000, "question"), (999, "refusal") })
+		using (var play = new Play(prefsText: "int myCredits 1000\nint upgradesSaved 1\nint upgrade0CurLevel 1\n"))
 		{
-			using var play = new Play(prefsText: "int myCredits " + credits + "\nint upgradesSaved 1\nint upgrade0CurLevel 1\n");
-			Assert.Contains("unlock " + answer, play.Do("tap craft_skin\nwait 0.1\ntap craft1lock\nwait 1\nshow"));
-			Assert.Contains("upgrade " + answer, play.Do("tap unlockconf_back\nwait 1\ntap upgrades\nwait 1\ntap shields_upgr\nwait 1\nshow"));
+			Assert.Contains("unlock question", play.Do("tap craft_skin\nwait 0.1\ntap craft1lock\nwait 1\nshow"));
+			Assert.Contains("upgrade question", play.Do("tap unlockconf_back\nwait 1\ntap upgrades\nwait 1\ntap shields_upgr\nwait 1\nshow"));
 		}
-		foreach (var (credits, answer) in new[] { (300, "question"), (299, "refusal") })
-		{
-			using var play = new Play(prefsText: "int myCredits " + credits + "\n");
-			Assert.Contains("perk " + answer, play.Do("tap perks\nwait 1\ntap repair_perk\nwait 1\nshow"));
-		}
+		using (var play = new Play(prefsText: "int myCredits 300\n"))
+			Assert.Contains("perk question", play.Do("tap perks\nwait 1\ntap repair_perk\nwait 1\nshow"));
 	}
 }

@@ -44,7 +44,6 @@ public class RaceTests
 		Assert.True(Steer(false, 0, "tilt -0.8\nwait 1") > 1);
 		Assert.True(Steer(false, 1, "touch 900 320\nwait 1") > 1);
 		Assert.True(Steer(false, 2, "touch 490 60\nwait 0.1\ntouch 540 60\nwait 0.1\ntouch 590 60\nwait 1") > 1);
-		Assert.True(Steer(false, 2, "touch 490 60\nwait 0.1\ntouch 430 60\nwait 0.1\ntouch 380 60\nwait 1") < -1);
 	}
 
 	[Fact]

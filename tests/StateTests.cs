@@ -43,8 +43,7 @@ public class StateTests
 		using (var play = Race.Start(false, "int settingsSaveExist 1\nint iControlsScheme 2\n"))
 		{
 			var ssm = Play.Find<SpecialStatesManager>();
-			Assert.True(ssm.dashAlternative.gameObject.active);
-			Assert.False(Engine.live.Contains(ssm.dashAlternative.gameObject) && ssm.dashButton != ssm.dashAlternative);
+			Assert.Same(ssm.dashAlternative, ssm.dashButton);
 			play.Do("press dash\nwait 0.2");
 			Assert.Equal("dash", Play.State);
 		}
