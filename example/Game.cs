@@ -19,14 +19,14 @@ namespace Start
 		public static Settings Parse(string[] args)
 		{
 			var s = new Settings();
-			for (int i = 0; i + 1 < args.Length; i += 2)
-				switch (args[i])
+			for (int i = 0; i < args.Length; i += 2)
+				switch (i + 1 < args.Length ? args[i] : "")
 				{
 					case "--seed": s.seed = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
 					case "--prefs": s.prefs = args[i + 1]; break;
 					case "--controls": s.computer = args[i + 1] == "computer"; break;
 					case "--scene": s.scene = args[i + 1]; break;
-					default: throw new ArgumentException("unknown setting " + args[i]);
+					default: throw new ArgumentException("unknown setting or missing value: " + args[i]);
 				}
 			return s;
 		}
@@ -60,7 +60,7 @@ namespace Start
 			PlayerPrefs.Open(settings.prefs);
 			UnityEngine.Random.seed = settings.seed;
 			Load(settings.scene);
-			Frame();
+			Frame();   // the loaded scene's first frame, as Unity runs it at once
 		}
 
 		public void Load(string level)
