@@ -54,23 +54,21 @@ public class PanelTests
 	[Fact]
 	public void EachPerkDoesItsPart()
 	{
-		using (var play = new Play("MainScene"))
+		using (var play = Race.Start(atStart: "tap score_on"))
 		{
-			play.Do("tap score_on\ntap loading_continue\ntap startgame_skip\nwait 1");
 			Race.Calm();
 			Race.Send("GoodBarrier", 0);
 			play.Do("wait 7");
 			Assert.Equal(200, Race.Game.GetPoints());
 		}
-		using (var play = new Play("MainScene"))
+		using (var play = Race.Start(atStart: "tap head_on"))
 		{
-			var screen = play.Do("tap head_on\ntap loading_continue\ntap startgame_skip\nwait 1\nshow");
+			var screen = play.Do("show");
 			Assert.Contains("center line 1: level 3", screen);
 			Assert.Equal(14, Race.Game.GetCurrentSpeed());
 		}
-		using (var play = new Play("MainScene"))
+		using (var play = Race.Start(atStart: "tap repair_on"))
 		{
-			play.Do("tap repair_on\ntap loading_continue\ntap startgame_skip\nwait 1");
 			Race.Calm();
 			Race.Send("Barrier", 0);
 			play.Do("wait 7");

@@ -15,18 +15,18 @@ public class Play : IDisposable
 	public readonly StringWriter errors = new StringWriter();
 	public Game game;
 
-	public Play(string scene = "MainMenu", bool computer = false, string prefsText = null, int seed = 7)
+	public Play(string scene = "MainMenu", bool computer = false, string prefsText = null)
 	{
 		if (prefsText != null) File.WriteAllText(prefs, prefsText);
-		Restart(scene, computer, seed);
+		Restart(scene, computer);
 	}
 
-	// A new run of the start, with the same PlayerPrefs file.
-	public void Restart(string scene = "MainMenu", bool computer = false, int seed = 7)
+	// A new run of the start, with the same PlayerPrefs file and the same seed.
+	public void Restart(string scene = "MainMenu", bool computer = false)
 	{
 		buttonData.buttons_active = true;
 		cs_ExternalManager.calls.Clear();
-		game = new Game(new Settings { seed = seed, prefs = prefs, computer = computer, scene = scene }, output, errors);
+		game = new Game(new Settings { seed = 7, prefs = prefs, computer = computer, scene = scene }, output, errors);
 	}
 
 	// Runs the commands and answers what `show` printed last.

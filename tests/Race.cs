@@ -5,10 +5,10 @@ using Xunit;
 
 public static class Race
 {
-	public static Play Start(bool computer = true, string prefs = null, int seed = 7)
+	public static Play Start(bool computer = true, string prefs = null, string atStart = "")
 	{
-		var play = new Play("MainScene", computer, prefs, seed);
-		play.Do("tap loading_continue\ntap startgame_skip\nwait 1");
+		var play = new Play("MainScene", computer, prefs);
+		play.Do(atStart + "\ntap loading_continue\ntap startgame_skip\nwait 1");
 		Assert.Equal("standard", Play.State);
 		return play;
 	}

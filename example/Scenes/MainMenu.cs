@@ -90,6 +90,18 @@ namespace Start
 				s.id = id;
 				return s;
 			}
+			// A purchase's two screens: the question with yes and no, and the refusal with back.
+			(MenuScreen, MenuScreen) Purchase(string what, string sadId, string buttons, Component listener, out TextMesh question, out TextMesh refusal)
+			{
+				var ensure = Screen(what == "perk" ? "perks_ensure" : what + "_ensure");
+				question = Text(what + " question", ensure.transform, "", 0, 3);
+				Button(buttons + "_yes", ensure.transform, -3, -3, "yes", listener);
+				Button(buttons + "_back", ensure.transform, 3, -3, "no", listener);
+				var sad = Screen(sadId);
+				refusal = Text(what + " refusal", sad.transform, "", 0, 3);
+				Button(buttons + "_back", sad.transform, 0, -3, "back", listener);
+				return (ensure, sad);
+			}
 			var main = Screen("mainmenu");
 			var t = main.transform;
 			var start = Button("start", t, 0, -6, "race now", settings, mmm, crafts[0], crafts[1], crafts[2]);
@@ -154,13 +166,7 @@ namespace Start
 			upgradeConf.magnetDesc = Text("magnet price", t, "", 5, 1);
 			upgradeConf.agilityDesc = Text("agility price", t, "", 5, -1);
 			upgradeConf.transform.parent = t;
-			var upgradeEnsure = Screen("upgrade_ensure");
-			upgradeConf.happyText = Text("upgrade question", upgradeEnsure.transform, "", 0, 3);
-			Button("upgradeconf_yes", upgradeEnsure.transform, -3, -3, "yes", upgradeConf);
-			Button("upgradeconf_back", upgradeEnsure.transform, 3, -3, "no", upgradeConf);
-			var upgradeSad = Screen("upgrade_notenough");
-			upgradeConf.sadText = Text("upgrade refusal", upgradeSad.transform, "", 0, 3);
-			Button("upgradeconf_back", upgradeSad.transform, 0, -3, "back", upgradeConf);
+			var (upgradeEnsure, upgradeSad) = Purchase("upgrade", "upgrade_notenough", "upgradeconf", upgradeConf, out upgradeConf.happyText, out upgradeConf.sadText);
 
 			var perksScreen = Screen("perks");
 			t = perksScreen.transform;
@@ -182,21 +188,9 @@ namespace Start
 			perkConf.reactorQuant = Text("reactor quantity", t, "", 7, 1);
 			perkConf.headQuant = Text("head quantity", t, "", 7, -1);
 			perkConf.transform.parent = t;
-			var perkEnsure = Screen("perks_ensure");
-			perkConf.happyText = Text("perk question", perkEnsure.transform, "", 0, 3);
-			Button("perkconf_yes", perkEnsure.transform, -3, -3, "yes", perkConf);
-			Button("perkconf_back", perkEnsure.transform, 3, -3, "no", perkConf);
-			var perkSad = Screen("perks_notenough");
-			perkConf.sadText = Text("perk refusal", perkSad.transform, "", 0, 3);
-			Button("perkconf_back", perkSad.transform, 0, -3, "back", perkConf);
+			var (perkEnsure, perkSad) = Purchase("perk", "perks_notenough", "perkconf", perkConf, out perkConf.happyText, out perkConf.sadText);
 
-			var unlockEnsure = Screen("unlock_ensure");
-			skins.happyText = Text("unlock question", unlockEnsure.transform, "", 0, 3);
-			Button("unlockconf_yes", unlockEnsure.transform, -3, -3, "yes", skins);
-			Button("unlockconf_back", unlockEnsure.transform, 3, -3, "no", skins);
-			var unlockSad = Screen("unlock_notenough");
-			skins.sadText = Text("unlock refusal", unlockSad.transform, "", 0, 3);
-			Button("unlockconf_back", unlockSad.transform, 0, -3, "back", skins);
+			var (unlockEnsure, unlockSad) = Purchase("unlock", "unlock_notenough", "unlockconf", skins, out skins.happyText, out skins.sadText);
 
 			var resetEnsure = Screen("reset_ensure");
 			Text("reset question", resetEnsure.transform, "reset all the progress?", 0, 3);

@@ -169,7 +169,6 @@ namespace Start
 			cc.gameStateManager = gsm;
 			cc.specialStatesManager = ssm;
 			cc.theCamera = cam.transform;
-			cc.craftMainPart = craft.transform;
 			cc.dashEffect = dashEffect;
 			cc.nearMissDistance = 1.6f;
 			cc.externalManagerIngame = ext;
@@ -247,7 +246,6 @@ namespace Start
 			gui.score = Corner(Text("score", hud.transform, "0"), Positions.leftTop, 2, -1);
 			gui.evilMaterial = new Material("evil");
 			gui.goodMaterial = new Material("good");
-			gui.transparentMaterial = new Material("transparent");
 			gui.evilMaterialTime = gui.goodMaterialTime = 0.5f;
 			gui.shieldsFullSlots = Row("shield", hud.transform, 7, -6, 5);
 			gui.shieldsEmptySlots = Row("shield slot", hud.transform, 7, -6, 5);
@@ -430,7 +428,6 @@ namespace Start
 			var oldGo = Obj("DashEffectOld", craft.transform);
 			var old = Add<FXDashAnimatorOLD>(oldGo);
 			old.component1 = Look(Obj("dash rings", oldGo.transform));
-			old.component2 = Look(Obj("dash glow", oldGo.transform));
 			old.minScalePerc = 90;
 			old.maxScalePerc = 110;
 			old.scalePercChange = 1;

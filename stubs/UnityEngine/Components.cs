@@ -41,7 +41,6 @@ namespace UnityEngine
 		public void CrossFade(string animation) => Play(animation);
 		public void CrossFade(string animation, float fadeLength) => Play(animation);
 		public void Stop() { foreach (var s in states.Values) Stop(s); }
-		public void Stop(string name) { if (this[name] is AnimationState s) Stop(s); }
 
 		static void Stop(AnimationState s)
 		{

@@ -38,23 +38,21 @@ namespace UnityEngine
 			return methods[(type, name, argType)] = found;
 		}
 
-		// Calls the message on this component; false when it has no such method.
-		internal static bool Send(Component c, string name, object arg = null, bool hasArg = false)
+		// Calls the message on this component, when it has such a method.
+		internal static void Send(Component c, string name, object arg = null, bool hasArg = false)
 		{
 			var m = Receiver(c.GetType(), name, hasArg ? arg?.GetType() ?? typeof(object) : null);
-			if (m == null) return false;
+			if (m == null) return;
 			try { m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null); }
 			catch (TargetInvocationException e) { Report(c.GetType().Name + "." + name + ": " + e.InnerException); }
-			return true;
 		}
 
-		internal static void SendToObject(GameObject go, string name, object arg, bool hasArg, SendMessageOptions options)
+		// The game sends every message with DontRequireReceiver.
+		internal static void SendToObject(GameObject go, string name, object arg, bool hasArg)
 		{
 			if (!go || !go.activeSelf) return;
-			bool received = false;
 			foreach (var c in go.components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed) received |= Send(c, name, arg, hasArg);
-			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
+				if (c is MonoBehaviour && !c.destroyed) Send(c, name, arg, hasArg);
 		}
 
 		// A script's exception does not stop the game, as in Unity: it is printed once and kept for the tests.
@@ -321,14 +319,14 @@ namespace UnityEngine
 					var key = a.id < b.id ? (a.id, b.id) : (b.id, a.id);
 					now[key] = (a, b);
 					if (overlaps.ContainsKey(key) || !Touchable(a) || !Touchable(b)) continue;
-					SendToObject(a.gameObject, "OnTriggerEnter", b, true, SendMessageOptions.DontRequireReceiver);
-					if (Touchable(a) && Touchable(b)) SendToObject(b.gameObject, "OnTriggerEnter", a, true, SendMessageOptions.DontRequireReceiver);
+					SendToObject(a.gameObject, "OnTriggerEnter", b, true);
+					if (Touchable(a) && Touchable(b)) SendToObject(b.gameObject, "OnTriggerEnter", a, true);
 				}
 			foreach (var pair in overlaps)
 				if (!now.ContainsKey(pair.Key) && Touchable(pair.Value.Item1) && Touchable(pair.Value.Item2))
 				{
-					SendToObject(pair.Value.Item1.gameObject, "OnTriggerExit", pair.Value.Item2, true, SendMessageOptions.DontRequireReceiver);
-					SendToObject(pair.Value.Item2.gameObject, "OnTriggerExit", pair.Value.Item1, true, SendMessageOptions.DontRequireReceiver);
+					SendToObject(pair.Value.Item1.gameObject, "OnTriggerExit", pair.Value.Item2, true);
+					SendToObject(pair.Value.Item2.gameObject, "OnTriggerExit", pair.Value.Item1, true);
 				}
 			overlaps = now;
 		}

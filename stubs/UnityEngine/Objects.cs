@@ -28,7 +28,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public override bool Equals(object o) => o is Object other ? this == other : o == null && !this;
 		public override int GetHashCode() => id;
-		public override string ToString() => name;
 
 		public static Object Instantiate(Object original) => Engine.Clone(original, null, Quaternion.identity);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
@@ -96,10 +95,8 @@ namespace UnityEngine
 			return null;
 		}
 
-		public void SendMessage(string methodName) => Engine.SendToObject(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => Engine.SendToObject(this, methodName, null, false, options);
-		public void SendMessage(string methodName, object value) => Engine.SendToObject(this, methodName, value, true, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.SendToObject(this, methodName, value, true, options);
+		public void SendMessage(string methodName, SendMessageOptions options) => Engine.SendToObject(this, methodName, null, false);
+		public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.SendToObject(this, methodName, value, true);
 	}
 
 	public class Component : Object
@@ -207,25 +204,27 @@ namespace UnityEngine
 			set => localRotation = parentTransform ? Quaternion.Inverse(parentTransform.rotation) * value : value;
 		}
 
-		public Vector3 lossyScale => parentTransform ? Vector3.Scale(parentTransform.lossyScale, localScale) : localScale;
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		internal Vector3 lossyScale => parentTransform ? Vector3.Scale(parentTransform.lossyScale, localScale) : localScale;
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
 
-		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+		internal Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			var d = Quaternion.Inverse(rotation) * (p - position);
 			var s = lossyScale;
 			return new Vector3(d.x / s.x, d.y / s.y, d.z / s.z);
 		}
 
-		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : rotation * translation;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-		public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
+		public void Translate(float x, float y, float z) => Translate(x, y, z, Space.Self);
+
+		public void Translate(float x, float y, float z, Space relativeTo)
+		{
+			var t = new Vector3(x, y, z);
+			position += relativeTo == Space.World ? t : rotation * t;
+		}
 
 		public void Rotate(Vector3 eulerAngles) => Rotate(eulerAngles, Space.Self);
 

@@ -103,7 +103,7 @@ namespace UnityEngine
 		public static void LogError(object message) => Engine.Report(message.ToString());
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { DontRequireReceiver }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
