@@ -203,7 +203,7 @@ namespace Start
 			health.howManyInstances = 3;
 			Rates(health, 10, 15, 8, 10);
 			var orb = Piece<ShredBirthController>("Orb", "SmallGoodie", 14, null, null, floating);
-			orb.howManyInstances = 40;
+			orb.howManyInstances = 60;
 			Rates(orb, 0.3f, 0.3f, 0.2f, 0.2f);
 			var orbMagnet = Add<MagnetMovement>(orb.gameObject);
 			orbMagnet.damping = 5;
@@ -340,7 +340,9 @@ namespace Start
 			ingame.externalManagerIngame = ext;
 			ingame.settingsManager = settings;
 			Button("pause", hud.transform, 13, 8, "pause", ingame);
-			Button("startgame_skip", hud.transform, 0, -4, "skip", craft.transform);
+			var skipGo = Obj("SkipPanel", hud.transform);
+			var skipPanel = Panel(skipGo, 0, GameStates.startgame);
+			Button("startgame_skip", skipGo.transform, 0, -4, "skip", craft.transform);
 
 			var loading = MainMenu.Loading(null, null);
 			loading.transform.parent = panels.transform;
@@ -432,7 +434,7 @@ namespace Start
 			old.maxScalePerc = 110;
 			old.scalePercChange = 1;
 			old.speed = 1;
-			gsm.stateChangeListeners = new StateChangeListener[] { objectivesPanel, prompt, pausePanel, perksPanel, achievements, ui, dark,
+			gsm.stateChangeListeners = new StateChangeListener[] { objectivesPanel, prompt, pausePanel, perksPanel, skipPanel, achievements, ui, dark,
 				magnetTrigger, dashEffect, slomoEffect, old };
 
 			var fps = Obj("FPS", hud.transform, 13, -9);
