@@ -190,7 +190,7 @@ namespace Start
 			var sparkle = Sparkle();
 			var floating = Floating();
 			var barrier = Piece<ObstacleBirthController>("Barrier", "BigBaddie", 15, sparkle, Wreck("BarrierWreck"), floating);
-			barrier.howManyInstances = 8;
+			barrier.howManyInstances = 14;
 			Rates(barrier, 2, 3, 0.8f, 1.2f);
 			var nearMiss = Obj("NearMissZone", barrier.transform);
 			nearMiss.layer = 17;
