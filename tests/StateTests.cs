@@ -61,6 +61,7 @@ public class StateTests
 		Assert.Contains("center line 2: multiplier x2", screen);
 		Assert.Equal(12, Race.Game.GetCurrentSpeed());
 		Assert.Equal(2, Race.Game.levelsManager.GetCurrentMultiplier());
+		Race.Calm();
 		Assert.Contains("score: " + Race.Game.GetPoints(), play.Do("wait 0.5\nshow"));
 	}
 
