@@ -27,7 +27,7 @@ public class AllShredsAnimation : MonoBehaviour
 		if (currentTileX > tilesX - 1)
 		{
 			currentTileX = 0;
-			currentOffsetX = 0;
+			currentOffsetX = initialOffsetX;
 			currentTileY = currentTileY + 1;
 			currentOffsetY -= tileSize;
 		}

@@ -95,7 +95,7 @@ public class CraftController : MonoBehaviour
 			if (isOnShoulder == shoulderFlag)
 			{
 				isOnShoulder = false;
-				musicPlayer.StopLooped(11);
+				if (musicPlayer) musicPlayer.StopLooped(11);
 			}
 		}
 		
@@ -144,12 +144,12 @@ public class CraftController : MonoBehaviour
 			if (!isOnShoulder) {isOnShoulder = true;
 			if (!musicPlayer && GameObject.Find("MusicPlayer"))
 			musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
-			musicPlayer.PlayLooped(11);} 				
+			if (musicPlayer) musicPlayer.PlayLooped(11);} 				
 		}
 		else if (touchingRightSide && horizInput <= 0 && gameStateManager.GetGameState() != GameStates.pause)	
 		{
 			myTransform.Translate(-Time.deltaTime * 2.5f, -Time.deltaTime * .1f, 0, Space.World);
-			if (isOnShoulder == shoulderFlag) {isOnShoulder = false; musicPlayer.StopLooped(11);}
+			if (isOnShoulder == shoulderFlag) {isOnShoulder = false; if (musicPlayer) musicPlayer.StopLooped(11);}
 		}
 		else if (touchingLeftSide && horizInput < 0 && (transform.position.x > leftBoundary.transform.position.x + 0.4f))
 		{
@@ -157,12 +157,12 @@ public class CraftController : MonoBehaviour
 			if (!isOnShoulder) {isOnShoulder = true;
 			if (!musicPlayer && GameObject.Find("MusicPlayer"))
 			musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
-			musicPlayer.PlayLooped(11);}
+			if (musicPlayer) musicPlayer.PlayLooped(11);}
 		}
 		else if (touchingLeftSide && horizInput >= 0 && gameStateManager.GetGameState() != GameStates.pause)
 		{
 			myTransform.Translate(Time.deltaTime * 2.5f, -Time.deltaTime * .1f, 0, Space.World);
-			if (isOnShoulder == shoulderFlag) {isOnShoulder = false; musicPlayer.StopLooped(11);}
+			if (isOnShoulder == shoulderFlag) {isOnShoulder = false; if (musicPlayer) musicPlayer.StopLooped(11);}
 		}
 		 
 		
@@ -240,7 +240,7 @@ public class CraftController : MonoBehaviour
 
 					if (!musicPlayer && GameObject.Find("MusicPlayer"))
 					musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
-					musicPlayer.PlaySound(13);
+					if (musicPlayer) musicPlayer.PlaySound(13);
 				}
 				
 				forNearMiss = null;
@@ -372,7 +372,7 @@ public class CraftController : MonoBehaviour
 
 		if (!musicPlayer && GameObject.Find("MusicPlayer"))
 		musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
-		musicPlayer.PlaySound(5);
+		if (musicPlayer) musicPlayer.PlaySound(5);
 		
 		
 	}
@@ -382,7 +382,7 @@ public class CraftController : MonoBehaviour
 		EffectTrigger et = null;
 		if (!musicPlayer && GameObject.Find("MusicPlayer"))
 			musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
-			musicPlayer.PlaySound(19);
+			if (musicPlayer) musicPlayer.PlaySound(19);
 			
 		//renew life
 		if (gameStateManager.AddLifeBonus()) //indeed you need it
@@ -431,7 +431,7 @@ public class CraftController : MonoBehaviour
 			
 		if (!musicPlayer && GameObject.Find("MusicPlayer"))
 		musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
-		musicPlayer.PlaySound(6);
+		if (musicPlayer) musicPlayer.PlaySound(6);
 	}
 	
 	public virtual void BadInvincibleCollistionEffect (Collider other)
@@ -453,7 +453,7 @@ public class CraftController : MonoBehaviour
 
 		if (!musicPlayer && GameObject.Find("MusicPlayer"))
 		musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
-		musicPlayer.PlaySound(5, 0.55f);
+		if (musicPlayer) musicPlayer.PlaySound(5, 0.55f);
 
 	}	
 	
@@ -492,7 +492,7 @@ public class CraftController : MonoBehaviour
 		
 		if (!musicPlayer && GameObject.Find("MusicPlayer"))
 		musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
-		musicPlayer.PlaySound(9);
+		if (musicPlayer) musicPlayer.PlaySound(9);
 		
 	}
 	

@@ -45,7 +45,7 @@ public class MagnetTrigger : StateChangeListener
 			(other.GetComponent("MagnetMovement") as MagnetMovement).enabled = true;
 			if (!musicPlayer && GameObject.Find("MusicPlayer"))
 				musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
-			musicPlayer.PlaySound(8, 0.65f);
+			if (musicPlayer) musicPlayer.PlaySound(8, 0.65f);
 		}
     }
     

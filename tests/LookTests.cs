@@ -15,12 +15,16 @@ public class LookTests
 		Assert.True(alphas > 1);
 		play.Do("tap loading_continue\ntap startgame_skip\nwait 1");
 		Race.Calm();
+		foreach (var crack in Engine.live.Select(g => g.GetComponent<DeadPieceController>()).Where(d => d)) crack.multiplyByGameSpeed = false;
 		Race.Send("Barrier", 0);
 		play.Do("wait 6.5");
 		var cracks = Engine.live.Select(g => g.GetComponent<DeadPieceController>()).Where(d => d && d.gameObject.active).ToList();
 		Assert.NotEmpty(cracks);
 		Assert.True(cracks.All(c => c.rigidbody.force.magnitude > 0));
 		Assert.True(Road.GetColor("_Emission") == new Color(0, 0.5f, 1));
+		play.Do("tap pause\nwait 0.2");
+		Assert.True(cracks.All(c => c.rigidbody.constraints == RigidbodyConstraints.FreezeAll));
+		play.Do("tap pause\nwait 0.5");
 		float offset = Road.mainTextureOffset.y;
 		var surface = GameObject.Find("TrackSurface").transform.position.z;
 		play.Do("wait 0.5");
@@ -42,5 +46,7 @@ public class LookTests
 		for (int i = 0; i < 200 && !bends.isPlaying; i++) play.Do("wait 0.1");
 		Assert.True(bends.isPlaying);
 		Assert.Contains("FPS: 60.00", play.Do("show"));
+		play.Do("tap pause\nwait 0.2");
+		Assert.False(bends.isPlaying);
 	}
 }

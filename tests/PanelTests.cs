@@ -26,6 +26,8 @@ public class PanelTests
 	{
 		using (var play = Race.Start())
 		{
+			Object.Destroy(GameObject.Find("MusicPlayer"));
+			Play.Find<IngameMenuManager>().musicPlayer = null;
 			play.Do("tap pause\nwait 0.5\ntap menu\nwait 1");
 			Assert.Equal("MainMenu", Application.loadedLevelName);
 			Assert.Contains("start: race now", play.Do("show"));

@@ -63,6 +63,8 @@ public class StateTests
 		Assert.Equal(2, Race.Game.levelsManager.GetCurrentMultiplier());
 		Race.Calm();
 		Assert.Contains("score: " + Race.Game.GetPoints(), play.Do("wait 0.5\nshow"));
+		Race.Game.AddPoints(3);
+		Assert.Contains("score: " + Race.Game.GetPoints(), play.Do("wait 0.5\nshow"));
 	}
 
 	[Fact]

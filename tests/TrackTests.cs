@@ -11,6 +11,7 @@ public class TrackTests
 	{
 		using var play = Race.Start();
 		Race.Craft.godModeOn = true;
+		Assert.Equal("BackLeafBone", Race.Mother.path.Last().name);
 		var types = Race.Mother.bastardsTypes;
 		float barrierRate = types[0].GetMinCurrentSpawnRate();
 		var first = (BastardBirthController)Race.Mother.GetBastardsInstances()[0][0];
@@ -20,10 +21,14 @@ public class TrackTests
 		play.Do("wait 8");
 		Assert.True(Alive(0) > 0 && Alive(1) > 0 && Alive(3) > 0);
 		Assert.True(types[0].GetMinCurrentSpawnRate() < barrierRate);
-		for (int i = 0; i < 120 && first.moveAlongTrack.isAlive; i++) play.Do("wait 0.1");
-		Assert.False(first.moveAlongTrack.isAlive);
-		for (int i = 0; i < 120 && !first.moveAlongTrack.isAlive; i++) play.Do("wait 0.1");
-		Assert.True(first.moveAlongTrack.isAlive);
+		// Killed by the scythe, it can be revived at the track's start in the same frame.
+		float z = first.transform.position.z;
+		for (int i = 0; i < 120 && first.transform.position.z <= z; i++)
+		{
+			z = first.transform.position.z;
+			play.Do("wait 0.1");
+		}
+		Assert.True(first.moveAlongTrack.isAlive && first.transform.position.z > z);
 		Assert.Empty(Engine.errors);
 	}
 

@@ -294,7 +294,8 @@ public class GameStateManager : MonoBehaviour
             lifeBonusCollected = 0;
             AddLife(1);
             statsManager.overallStats.AddCraftRepairs();
-            musicPlayer.PlaySound(15);
+            if ((bool)musicPlayer)
+                musicPlayer.PlaySound(15);
             return true;
         }
 

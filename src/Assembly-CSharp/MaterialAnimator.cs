@@ -35,7 +35,7 @@ public class MaterialAnimator : MonoBehaviour
                 if (currentTileX > (tilesX - 1))
                 {
                     currentTileX = 0;
-                    currentOffsetX = 0;
+                    currentOffsetX = initialOffsetX;
                     currentTileY++;
                     currentOffsetY -= tileSize;
                 }

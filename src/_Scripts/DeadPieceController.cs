@@ -55,8 +55,8 @@ public class DeadPieceController : MonoBehaviour {
 			randomizedStrength =  Random.Range(strengthRandomizationMin, strengthRandomizationMax);
 			finalStrength = forceStrength + randomizedStrength;
 			
+			gameStateManager = (GameStateManager) GameObject.Find("GameManager").GetComponent("GameStateManager");
 			if(multiplyByGameSpeed){
-				gameStateManager = (GameStateManager) GameObject.Find("GameManager").GetComponent("GameStateManager");
 				finalStrength *= gameStateManager.GetCurrentSpeed() / 10;
 			}
 			

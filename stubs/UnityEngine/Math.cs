@@ -137,6 +137,7 @@ namespace UnityEngine
 		public static float Sign(float v) => v >= 0 ? 1 : -1;
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
+		public static int Max(int a, int b) => a > b ? a : b;
 	}
 
 	// Seeded by the host, so that a run can be repeated.

@@ -51,7 +51,7 @@ public class TriDeGuiManager : MonoBehaviour
     public virtual void ChangeScore(float _s)
     {
         this.newScore = (int)_s;
-        this.scoreAddPerUpdate = (2 * (this.newScore - this.currentScore)) / 10;
+        this.scoreAddPerUpdate = Mathf.Max(1, (2 * (this.newScore - this.currentScore)) / 10);
     }
 
     public virtual void ChangeShieldBonus(float _s)

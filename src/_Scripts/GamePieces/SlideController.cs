@@ -83,7 +83,7 @@ public class SlideController : MonoBehaviour {
 	}
 	
 	public void OnMouseUp () {
-		if(touchEnabled)
+		if(touchEnabled && myTouch >= 0 && myTouch < Input.touchCount)
 		if(Input.GetTouch(myTouch).phase != TouchPhase.Ended) return;
 		
 		isDragged = false;

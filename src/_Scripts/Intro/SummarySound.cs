@@ -49,7 +49,7 @@ public class SummarySound : MonoBehaviour {
 				musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
 			
 			
-			musicPlayer.PlaySound(23);
+			if(musicPlayer) musicPlayer.PlaySound(23);
 		}
 	}
 	

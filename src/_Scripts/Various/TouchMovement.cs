@@ -33,7 +33,7 @@ public class TouchMovement : MonoBehaviour {
 		
 		var oldTouchInput = touchInput;
 		
-		for(var i = 0; i < Input.touchCount; i = i + 1) {
+		for(var i = Input.touchCount - 1; i >= 0; i = i - 1) {
 			if((Input.GetTouch(i).phase == TouchPhase.Began) || (Input.GetTouch(i).phase == TouchPhase.Moved) || (Input.GetTouch(i).phase == TouchPhase.Stationary)) {
 				var y = Input.GetTouch(i).position.y;
 				
@@ -42,6 +42,7 @@ public class TouchMovement : MonoBehaviour {
 			
 				touchInput -= Camera.main.pixelWidth/2;
 				touchInput /= Camera.main.pixelWidth/2;
+				break;
 				} else touchInput = 0;
 				
 			} else touchInput = 0;

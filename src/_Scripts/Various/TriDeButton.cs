@@ -118,7 +118,7 @@ public class TriDeButton : MonoBehaviour {
 				if(!musicPlayer && GameObject.Find("MusicPlayer"))
 					musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
 				
-				musicPlayer.PlaySound(17, 0.4f);
+				if(musicPlayer) musicPlayer.PlaySound(17, 0.4f);
 			}
 				
 		}

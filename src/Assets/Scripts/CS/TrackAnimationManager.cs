@@ -66,8 +66,6 @@ public class TrackAnimationManager : MonoBehaviour
 		animation.Stop();
 		
 		lastAnim = (TrackAnimation)anims[0];
-		currentInRate = Random.Range(minRateForInAnimation, maxRateForInAnimation);
-		currentOutRate = Random.Range(minRateForOutAnimation, maxRateForOutAnimation);
 		
 		if(useDebugRates)
 		{
@@ -76,6 +74,8 @@ public class TrackAnimationManager : MonoBehaviour
 			minRateForOutAnimation = DebugMinRateForOutAnimation;
 			maxRateForOutAnimation = DebugMaxRateForOutAnimation;
 		}
+		currentInRate = Random.Range(minRateForInAnimation, maxRateForInAnimation);
+		currentOutRate = Random.Range(minRateForOutAnimation, maxRateForOutAnimation);
 	}
 	
 	public virtual void Update()
@@ -132,6 +132,7 @@ public class TrackAnimationManager : MonoBehaviour
 					timeSinceLastOut = 0;
 				}
 			}
+			animationPaused = false;
 		}
 		
 		else if(gameStateManager.GetGameState() == GameStates.pause && !animationPaused)

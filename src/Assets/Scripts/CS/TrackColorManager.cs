@@ -39,7 +39,7 @@ public class TrackColorManager : MonoBehaviour {
 	public virtual void Awake()
 	{
 		int colBase;
-		if(!updateWithLevels) colBase = Random.Range(0, colors.Length - 1);
+		if(!updateWithLevels) colBase = Random.Range(0, colors.Length);
 		else colBase = levelsManager.GetCurrentLevel();
 		
 		currentColor = colors[colBase];
@@ -92,7 +92,7 @@ public class TrackColorManager : MonoBehaviour {
 			default:
 				if(!updateWithLevels)
 				{
-					if(colors != null && colors.Length > 2)
+					if(colors != null && colors.Length > 1)
 					{
 						currentColor = Color.Lerp(currentColor, colors[colorIndex], counter * Time.deltaTime);
 						newColor = currentColor;

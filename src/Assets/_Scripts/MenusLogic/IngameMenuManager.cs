@@ -61,10 +61,13 @@ public class IngameMenuManager : MonoBehaviour
 					musicPlayer = (MusicPlayer) (GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer)));
 				}
 			}
-			musicPlayer.MusicFadeOut();
-			musicPlayer.MusicFadeIn(21);
-			musicPlayer.StopLooped(10);
-			musicPlayer.PlayLooped(0, 0.15f);
+			if((bool) (musicPlayer))
+			{
+				musicPlayer.MusicFadeOut();
+				musicPlayer.MusicFadeIn(21);
+				musicPlayer.StopLooped(10);
+				musicPlayer.PlayLooped(0, 0.15f);
+			}
 			CheckExternalStuff();
             Application.LoadLevel("MainMenu");
 			break;
@@ -79,10 +82,13 @@ public class IngameMenuManager : MonoBehaviour
 					musicPlayer = (MusicPlayer) (GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer)));
 				}
 			}
-			musicPlayer.MusicFadeOut();
-			musicPlayer.MusicFadeIn(21);
-			musicPlayer.StopLooped(10);
-			musicPlayer.PlayLooped(0, 0.15f);
+			if((bool) (musicPlayer))
+			{
+				musicPlayer.MusicFadeOut();
+				musicPlayer.MusicFadeIn(21);
+				musicPlayer.StopLooped(10);
+				musicPlayer.PlayLooped(0, 0.15f);
+			}
 			CheckExternalStuff();
 			Application.LoadLevel("MainMenu");
 			break;

@@ -32,6 +32,7 @@ float timeLastAnyBastard = 0;
 public void Awake () {
 	
 	path = SetUpBastardsPath();
+	trackWidth = collider.bounds.size.x;
 	
 	bastardsTypesCount = bastardsTypes.Length;
 	bastardsInstances = new Array[bastardsTypesCount];
@@ -84,8 +85,6 @@ public void Awake () {
 			bastardsInstances[i].Push(instance);
 		}
 	}
-	
-	trackWidth = collider.bounds.size.x;
 }
 	
 public void Update () {
@@ -193,7 +192,7 @@ public Transform[] SetUpBastardsPath ()
 	{
 
 		pathHelper.Push(iterator);
-		
+		++pathLength;
 		
 		if (iterator == frontRootBone) 
 		{
@@ -217,8 +216,6 @@ public Transform[] SetUpBastardsPath ()
 				}
 			iterator = iterator.GetChild(ii);
 		}
-		
-		++pathLength;
 	}
 	
 	path = new Transform[pathLength];
