@@ -65,6 +65,11 @@ namespace Start
 
 		public void Load(string level)
 		{
+			if (level != "MainScene" && level != "MainMenu")
+			{
+				Engine.pendingLevel = null;
+				throw new ArgumentException("unknown scene '" + level + "'");
+			}
 			Engine.Unload();
 			Application.loadedLevelName = level;
 			Engine.loading = true;

@@ -8,14 +8,13 @@ namespace Start
 	{
 		static int Main(string[] args)
 		{
-			Settings settings;
-			try { settings = Settings.Parse(args); }
+			Game game;
+			try { game = new Game(Settings.Parse(args), Console.Out, Console.Error); }
 			catch (Exception e)
 			{
 				Console.Error.WriteLine("error: " + e.Message);
 				return 2;
 			}
-			var game = new Game(settings, Console.Out, Console.Error);
 			string line;
 			while ((line = Console.ReadLine()) != null && game.Command(line)) { }
 			return 0;

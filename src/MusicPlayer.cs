@@ -125,6 +125,7 @@ public class MusicPlayer : MonoBehaviour
 				( audioSources[ id ] as AudioSource ).clip = soundEffects[ id ];
 				( audioSources[ id ] as AudioSource ).volume = 0;
 			}
+			if( musicToFadeOut == id ) musicToFadeOut = -1;
 			if( id != currentMusic || !( ( audioSources[ id ] as AudioSource ).volume >= 1 ) ){
 				currentMusic = id;
 				PlayClip( id, 0, true );
@@ -139,11 +140,12 @@ public class MusicPlayer : MonoBehaviour
 	
 	public virtual void MusicFadeOut ( int id  ){
 		musicToFadeOut = id;
+		if( musicToFadeIn == id ) musicToFadeIn = -1;
 	}
 	
 	public virtual void MusicFadeOut (  )
 	{
-		musicToFadeOut = currentMusic;
+		MusicFadeOut( currentMusic );
 	}
 	
 	public virtual void SetCurrentMusic ( int m  ){

@@ -28,6 +28,13 @@ public class MenuTests
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.DoesNotContain("splash", play.Do("show"));
 		Assert.True(Playing(21));
+		var music = Play.Find<MusicPlayer>();
+		play.Do("wait 2");
+		music.MusicFadeOut();
+		play.Do("wait 0.5");
+		music.MusicFadeIn();
+		play.Do("wait 2");
+		Assert.True(Playing(21));
 	}
 
 	[Fact]
@@ -147,6 +154,7 @@ public class MenuTests
 		using var play = new Play(prefsText: "int alreadyPlayed 1\n");
 		var music = Play.Find<MusicPlayer>();
 		Assert.Contains("mfx state: OFF", play.Do("tap options\nwait 1\ntap mfx\nshow"));
+		Assert.Contains("mfx state: OFF", play.Do("touch 320 448\nwait 0.1\ntouch 320 384\nwait 0.1\ntouch 320 448\nwait 0.1\nuntouch\nwait 0.1\nshow"));
 		Assert.False(music.useMusic);
 		play.Do("tap sfx");
 		Assert.False(music.useSound);
@@ -160,6 +168,7 @@ public class MenuTests
 		Assert.Equal(ControlsMethods.slide, Play.Find<ControlsManager>().controlsMethod);
 		Assert.True(Play.Find<SlideController>());
 		Assert.False(music.useMusic);
+		Assert.False(Playing(21));
 	}
 
 	[Fact]

@@ -36,6 +36,7 @@ public class StartTests
 	public void ATouchPressesTheButtonUnderItAndALineTheStartCannotUseIsReported()
 	{
 		using var play = new Play();
+		Assert.Contains("start: race now", play.Do("wait 1\ntouch 192 80\nwait 0.1\ntouch 192 128\nwait 0.1\nuntouch\nwait 1\nshow"));
 		Assert.Contains("how_to_play: how to play", play.Do("wait 1\ntouch 192 128\nwait 0.1\nuntouch\nwait 1\nshow"));
 		int frames = Time.frameCount;
 		play.Do("jump\ntap nothing\nwait\ntouch 5 x\nwait 1");

@@ -20,6 +20,7 @@ public class TriDeCheckButton : TriDeButton {
 	}
 	
 	public override void Awake() {
+		base.Awake();
 		SwitchMe(isOn);
 	}
 	
@@ -38,8 +39,9 @@ public class TriDeCheckButton : TriDeButton {
 	}
 	
 	public override void OnMouseUpAsButton() {
+		var isClick = buttonData.buttons_active && currentState != ButtonStates.inactive && !cancelButton;
 		base.OnMouseUpAsButton();
-		SwitchMe(!isOn);
+		if(isClick) SwitchMe(!isOn);
 	}
 	
 	public override void OnMouseUp() {

@@ -44,7 +44,7 @@ public class OnTouchDownUp : MonoBehaviour
 					{
 						Ray ray2 = default(Ray);
 						ray2 = camera.ScreenPointToRay((Vector3) Input.GetTouch(i).position);
-						if(Physics.Raycast(ray2, out hit))
+						if(Physics.Raycast(ray2, out hit) && hit.transform.gameObject == lastGameObject)
 						{
 							if((bool) (hit.transform))
 							{

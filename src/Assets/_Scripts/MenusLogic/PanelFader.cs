@@ -34,6 +34,7 @@ public class PanelFader : MonoBehaviour
 		Material val = null;
 		if(isAppearing)
 		{
+			bool allFull = true;
 			for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
 			{
 				objectsToFade[i].gameObject.active = true;
@@ -55,14 +56,19 @@ public class PanelFader : MonoBehaviour
 					Color color3 = val.color;
 					color3.a = num3;
 					val.color = color3;
-					isAppearing = false;
-					isFull = true;
-					isZero = false;
 				}
+				else allFull = false;
+			}
+			if(allFull)
+			{
+				isAppearing = false;
+				isFull = true;
+				isZero = false;
 			}
 		}
 		if(isDisappearing)
 		{
+			bool allZero = true;
 			for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
 			{
 				if(useSharedMaterials)
@@ -83,12 +89,16 @@ public class PanelFader : MonoBehaviour
 					Color color7 = val.color;
 					color7.a = num7;
 					val.color = color7;
-					isDisappearing = false;
 					objectsToFade[i].gameObject.active = false;
-					isZero = true;
-					isFull = false;
-					gameObject.active = false;
 				}
+				else allZero = false;
+			}
+			if(allZero)
+			{
+				isDisappearing = false;
+				isZero = true;
+				isFull = false;
+				gameObject.active = false;
 			}
 		}
 	}

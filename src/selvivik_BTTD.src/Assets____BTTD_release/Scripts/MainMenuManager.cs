@@ -130,7 +130,7 @@ public void Update() {
 	else if (currentCraft == 2 && settingsManager.craftID == 1)
 	{
 		currentCraft = 1;
-		cameraCrane.animation.Play("menucamcrane_third_to_first");
+		cameraCrane.animation.Play("menucamcrane_third_to_second");
 		craftLeftBut.SetButtonState(ButtonStates.active);
 		craftRightBut.SetButtonState(ButtonStates.active);
 		if (!string.IsNullOrEmpty(craftsNames[1]))
