@@ -39,7 +39,7 @@ public class TriDeObjectivesPrinter : MonoBehaviour
     public virtual void Print(GameStates gs)
     {
         int missionNumber = this.objectivesManager.currentObjectivesSet + 1;
-        this.header.text = RuntimeServices.op_Addition("mission ", missionNumber);
+        this.header.text = "mission " + missionNumber;
         this.headerShadow.text = this.header.text;
         Objective objective1 = this.objectivesManager.objectivesSets[this.objectivesManager.currentObjectivesSet].GetObjective1();
         Objective objective2 = this.objectivesManager.objectivesSets[this.objectivesManager.currentObjectivesSet].GetObjective2();
@@ -49,9 +49,9 @@ public class TriDeObjectivesPrinter : MonoBehaviour
         this.objective3Label.text = objective3.GetWholeDesc();
         if (gs != GameStates.startgame)
         {
-            this.objective1Value.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("[", objective1.GetFormatProgress()), "]");
-            this.objective2Value.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("[", objective2.GetFormatProgress()), "]");
-            this.objective3Value.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("[", objective3.GetFormatProgress()), "]");
+            this.objective1Value.text = "[" + objective1.GetFormatProgress() + "]";
+            this.objective2Value.text = "[" + objective2.GetFormatProgress() + "]";
+            this.objective3Value.text = "[" + objective3.GetFormatProgress() + "]";
         }
         else
         {
@@ -71,7 +71,7 @@ public class TriDeObjectivesPrinter : MonoBehaviour
         if (objective1.GetIsCompleted())
         {
             this.objective1Tick.gameObject.active = true;
-            this.objective1Value.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("[", objective1.GetFormatProgress()), "]");
+            this.objective1Value.text = "[" + objective1.GetFormatProgress() + "]";
             if (!this.objective1Completed)
             {
                 this.objective1Completed = true;
@@ -86,7 +86,7 @@ public class TriDeObjectivesPrinter : MonoBehaviour
         if (objective2.GetIsCompleted())
         {
             this.objective2Tick.gameObject.active = true;
-            this.objective2Value.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("[", objective2.GetFormatProgress()), "]");
+            this.objective2Value.text = "[" + objective2.GetFormatProgress() + "]";
             if (!this.objective2Completed)
             {
                 this.objective2Completed = true;
@@ -101,7 +101,7 @@ public class TriDeObjectivesPrinter : MonoBehaviour
         if (objective3.GetIsCompleted())
         {
             this.objective3Tick.gameObject.active = true;
-            this.objective3Value.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("[", objective3.GetFormatProgress()), "]");
+            this.objective3Value.text = "[" + objective3.GetFormatProgress() + "]";
             if (!this.objective3Completed)
             {
                 this.objective3Completed = true;
@@ -119,11 +119,11 @@ public class TriDeObjectivesPrinter : MonoBehaviour
         }
         else if ((this.objective1Completed && this.objective2Completed) && this.objective3Completed)
         {
-            this.rewardLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Completed! You get ", this.objectivesManager.objectivesSets[this.objectivesManager.currentObjectivesSet].GetReward()), " kions. New challenges ahead.");
+            this.rewardLabel.text = "Completed! You get " + this.objectivesManager.objectivesSets[this.objectivesManager.currentObjectivesSet].GetReward() + " kions. New challenges ahead.";
         }
         else
         {
-            this.rewardLabel.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Complete the objectives and get ", this.objectivesManager.objectivesSets[this.objectivesManager.currentObjectivesSet].GetReward()), " kions");
+            this.rewardLabel.text = "Complete the objectives and get " + this.objectivesManager.objectivesSets[this.objectivesManager.currentObjectivesSet].GetReward() + " kions";
         }
     }
 

@@ -27,7 +27,7 @@ public class TriDeStatsPrinter : MonoBehaviour
         this.stats = new Stat[6];
         this.stats[0] = new Stat();
         this.stats[0].caption = "top speed";
-        this.stats[0].val = RuntimeServices.op_Addition(this.statsManager.raceStats.GetMaxSpeedMultiplied(), " mph");
+        this.stats[0].val = this.statsManager.raceStats.GetMaxSpeedMultiplied() + " mph";
         this.stats[1] = new Stat();
         this.stats[1].caption = "barriers";
         this.stats[1].val = this.statsManager.raceStats.GetBarriers().ToString();

@@ -33,7 +33,7 @@ public class CreditsPrinter : MonoBehaviour
 	public virtual void Print()
 	{
 		statsManager.Awake();
-		((TextMesh) (GetComponent(typeof(TextMesh)))).text = RuntimeServices.op_Addition(preText, statsManager.overallStats.GetMyCredits());
+		((TextMesh) (GetComponent(typeof(TextMesh)))).text = preText + statsManager.overallStats.GetMyCredits();
 		if(myShadow)
 		{
 			myShadow.text = ((TextMesh) (GetComponent(typeof(TextMesh)))).text;

@@ -28,17 +28,9 @@ public class EnergyBarController : MonoBehaviour
 	{
 		singleBars = new Transform[transform.childCount];
 		int i = 0;
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
-		while(enumerator.MoveNext())
+		foreach(Transform t in transform)
 		{
-			object current = enumerator.Current;
-			if(!(current is Transform))
-			{
-				current = RuntimeServices.Coerce(current, typeof(Transform));
-			}
-			Transform t = (Transform) current;
 			singleBars[i] = t;
-			UnityRuntimeServices.Update(enumerator, t);
 			i = checked(i + 1);
 		}
 		howManyStates = checked(((System.Array) singleBars).Length * singleBarStates);

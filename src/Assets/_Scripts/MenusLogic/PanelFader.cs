@@ -35,7 +35,7 @@ public class PanelFader : MonoBehaviour
 		if(isAppearing)
 		{
 			bool allFull = true;
-			for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
+			for(int i = 0; i < objectsToFade.Length; i = checked(i + 1))
 			{
 				objectsToFade[i].gameObject.active = true;
 				if(useSharedMaterials)
@@ -69,7 +69,7 @@ public class PanelFader : MonoBehaviour
 		if(isDisappearing)
 		{
 			bool allZero = true;
-			for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
+			for(int i = 0; i < objectsToFade.Length; i = checked(i + 1))
 			{
 				if(useSharedMaterials)
 				{
@@ -106,7 +106,7 @@ public class PanelFader : MonoBehaviour
 	public virtual void SetOff()
 	{
 		Material val = null;
-		for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
+		for(int i = 0; i < objectsToFade.Length; i = checked(i + 1))
 		{
 
 			if(useSharedMaterials)
@@ -131,7 +131,7 @@ public class PanelFader : MonoBehaviour
 	public virtual void SetOn()
 	{
 		Material val = null;
-		for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
+		for(int i = 0; i < objectsToFade.Length; i = checked(i + 1))
 		{
 			if(useSharedMaterials)
 			{
@@ -155,7 +155,7 @@ public class PanelFader : MonoBehaviour
 	public virtual void FadeIn()
 	{
 		gameObject.active = true;
-		for(int i = 0; i < Extensions.get_length(objectsToFade); i = checked(i + 1))
+		for(int i = 0; i < objectsToFade.Length; i = checked(i + 1))
 		{
 			objectsToFade[i].gameObject.active = true;
 		}

@@ -14,7 +14,7 @@ public class ProgressPrinter : MonoBehaviour
 	public virtual void Awake()
 	{
 		statsManager.Awake();
-		((TextMesh) (GetComponent(typeof(TextMesh)))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("progress: ", statsManager.overallStats.GetObjectivesProgress()), "%");
+		((TextMesh) (GetComponent(typeof(TextMesh)))).text = "progress: " + statsManager.overallStats.GetObjectivesProgress() + "%";
 	}
 
 	public virtual void OnButtonUp(string buttonID)
@@ -22,7 +22,7 @@ public class ProgressPrinter : MonoBehaviour
 		if(buttonID == "reset_yes")
 		{
 			statsManager.Awake();
-			((TextMesh) (GetComponent(typeof(TextMesh)))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("progress: ", statsManager.overallStats.GetObjectivesProgress()), "%");
+			((TextMesh) (GetComponent(typeof(TextMesh)))).text = "progress: " + statsManager.overallStats.GetObjectivesProgress() + "%";
 		}
 
 	}
