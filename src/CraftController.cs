@@ -72,7 +72,6 @@ public class CraftController : MonoBehaviour
 	
     public virtual void FixedUpdate()
     {
-    	var shoulderFlag = true;
     			
 		if (myTransform.position.x - collider.bounds.size.x / 2 <= leftBoundaryTransform.position.x + leftBoundary.bounds.size.x / 2)
 		//touching left
@@ -92,7 +91,7 @@ public class CraftController : MonoBehaviour
 			touchingSides = false;
 			touchingLeftSide = false;
 			touchingRightSide = false;
-			if (isOnShoulder == shoulderFlag)
+			if (isOnShoulder)
 			{
 				isOnShoulder = false;
 				if (musicPlayer) musicPlayer.StopLooped(11);
@@ -136,7 +135,6 @@ public class CraftController : MonoBehaviour
 	
 	private void ApplySideMoves()
 	{
-		var shoulderFlag = true;
 	
 		if (touchingRightSide && horizInput > 0 && (transform.position.x < rightBoundary.transform.position.x - 0.4f))
 		{
@@ -149,7 +147,7 @@ public class CraftController : MonoBehaviour
 		else if (touchingRightSide && horizInput <= 0 && gameStateManager.GetGameState() != GameStates.pause)	
 		{
 			myTransform.Translate(-Time.deltaTime * 2.5f, -Time.deltaTime * .1f, 0, Space.World);
-			if (isOnShoulder == shoulderFlag) {isOnShoulder = false; if (musicPlayer) musicPlayer.StopLooped(11);}
+			if (isOnShoulder) {isOnShoulder = false; if (musicPlayer) musicPlayer.StopLooped(11);}
 		}
 		else if (touchingLeftSide && horizInput < 0 && (transform.position.x > leftBoundary.transform.position.x + 0.4f))
 		{
@@ -162,7 +160,7 @@ public class CraftController : MonoBehaviour
 		else if (touchingLeftSide && horizInput >= 0 && gameStateManager.GetGameState() != GameStates.pause)
 		{
 			myTransform.Translate(Time.deltaTime * 2.5f, -Time.deltaTime * .1f, 0, Space.World);
-			if (isOnShoulder == shoulderFlag) {isOnShoulder = false; if (musicPlayer) musicPlayer.StopLooped(11);}
+			if (isOnShoulder) {isOnShoulder = false; if (musicPlayer) musicPlayer.StopLooped(11);}
 		}
 		 
 		

@@ -220,11 +220,9 @@ public Transform[] SetUpBastardsPath ()
 	
 	path = new Transform[pathLength];
 	
-	int z = 0;
 	for (int ix = 0; ix < pathLength; ++ix)
 	{
-		path[z] = ((Transform)(pathHelper[ix]));
-		++z;
+		path[ix] = ((Transform)(pathHelper[ix]));
 	}
 	
 	return path;

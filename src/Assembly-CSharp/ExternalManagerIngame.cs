@@ -14,10 +14,7 @@ public class ExternalManagerIngame : ButtonListener
 
     public override void OnButtonUp(string buttonID)
     {
-        string name;
-        name = buttonID;
-
-        if (name == "top_scores") csScript.gameCenterGoToLeaderboards(settingsManager.craftID);
+        if (buttonID == "top_scores") csScript.gameCenterGoToLeaderboards(settingsManager.craftID);
         return;
     }
 

@@ -31,16 +31,13 @@ public class ExternalManagerMenu : ButtonListener
     {
         if (buttonData.buttons_active)
         {
-            string name;
-            name = buttonID;
-
-            if (name == "gamecenter") csScript.gameCenterPressed();
-            else if (name == "get_creds")
+            if (buttonID == "gamecenter") csScript.gameCenterPressed();
+            else if (buttonID == "get_creds")
             {
                 if (buttonData.buttons_active) kionPanel.activate();
                 else buttonData.buttons_active = true;
             }
-            else if (name == "more_games") csScript.moreGamesPressed();
+            else if (buttonID == "more_games") csScript.moreGamesPressed();
         }
         else buttonData.buttons_active = true;
 

@@ -28,8 +28,6 @@ public class TriDeGuiElementPos : MonoBehaviour
     {
         this.originalScreenPos = Camera.main.WorldToScreenPoint(this.transform.position);
         Vector3 worldPos;
-        worldPos = new Vector3();
-        Positions onScreenPos = this.onScreenPos;
         if (onScreenPos == Positions.leftTop)
         {
             worldPos = Camera.main.ScreenToWorldPoint(new Vector3(0f + this.offsetPixels.x, Camera.main.pixelHeight + this.offsetPixels.y, this.originalScreenPos.z));

@@ -60,7 +60,6 @@ public class TriDeMultiChoiceButton : TriDeButton
 
     public virtual void SetChoice(int choice)
     {
-        bool flag = true;
         if (choice < choices.Length)
         {
             this.currentChoice = choice;
@@ -69,7 +68,7 @@ public class TriDeMultiChoiceButton : TriDeButton
         {
             this.currentChoice = 0;
         }
-        if (this.gameObject.active == flag)
+        if (this.gameObject.active)
         {
             this.VisualiseChoice(choice);
             ButtonWithChoice choiceInfo = new ButtonWithChoice(this.buttonID, this.choices[this.currentChoice], this.currentChoice);
@@ -87,8 +86,7 @@ public class TriDeMultiChoiceButton : TriDeButton
 
     public virtual void VisualiseChoice(int choice)
     {
-        bool flag = true;
-        if (this.gameObject.active == flag)
+        if (this.gameObject.active)
         {
             for (int i = 0; i < choicesIcons.Length; i++)
             {

@@ -51,9 +51,9 @@ public class EnergyBarController : MonoBehaviour
 		max = _max;
 		localMax = _localMax;
 
-		int int1 = checked((int) Mathf.Round(localMax / max * howManyStates));
+		int localMaxStates = checked((int) Mathf.Round(localMax / max * howManyStates));
 
-		localMaxIndex = int1 / singleBarStates;
+		localMaxIndex = localMaxStates / singleBarStates;
 
 		for(int i = localMaxIndex; i < ((System.Array) singleBars).Length; i = checked(i + 1))
 		{
@@ -63,30 +63,26 @@ public class EnergyBarController : MonoBehaviour
 
 	public virtual void SetEnergy(float current)
 	{
-		int int1 = checked((int) Mathf.Round(current / max * howManyStates));
-		int numberOfFullBars = int1 / singleBarStates;
+		int currentStates = checked((int) Mathf.Round(current / max * howManyStates));
+		int numberOfFullBars = currentStates / singleBarStates;
 
 		for(int i = 0; i < numberOfFullBars; i = checked(i + 1))
 		{
-			int num = 0;
-			Vector2 val = singleBars[i].renderer.material.mainTextureOffset;
-			val.y = num;
-			singleBars[i].renderer.material.mainTextureOffset = val;
+			Vector2 offset = singleBars[i].renderer.material.mainTextureOffset;
+			offset.y = 0;
+			singleBars[i].renderer.material.mainTextureOffset = offset;
 		}
 		if(numberOfFullBars < ((System.Array) singleBars).Length)
 		{
-			float num3 = texSingleOffset * checked(singleBarStates - int1 % singleBarStates) - texSingleOffset;
-
-			Vector2 val3 = singleBars[numberOfFullBars].renderer.material.mainTextureOffset;
-			val3.y = num3;
-			singleBars[numberOfFullBars].renderer.material.mainTextureOffset = val3;
+			Vector2 offset = singleBars[numberOfFullBars].renderer.material.mainTextureOffset;
+			offset.y = texSingleOffset * checked(singleBarStates - currentStates % singleBarStates) - texSingleOffset;
+			singleBars[numberOfFullBars].renderer.material.mainTextureOffset = offset;
 		}
 		for(int i = checked(numberOfFullBars + 1); i < localMaxIndex; i = checked(i + 1))
 		{
-			float num11 = texSingleOffset * checked(singleBarStates - 1);
-			Vector2 val5 = singleBars[i].renderer.material.mainTextureOffset;
-			val5.y = num11;
-			singleBars[i].renderer.material.mainTextureOffset = val5;
+			Vector2 offset = singleBars[i].renderer.material.mainTextureOffset;
+			offset.y = texSingleOffset * checked(singleBarStates - 1);
+			singleBars[i].renderer.material.mainTextureOffset = offset;
 		}
 	}
 

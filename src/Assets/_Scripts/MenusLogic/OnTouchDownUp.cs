@@ -42,9 +42,8 @@ public class OnTouchDownUp : MonoBehaviour
 				{
 					if((bool) (camera))
 					{
-						Ray ray2 = default(Ray);
-						ray2 = camera.ScreenPointToRay((Vector3) Input.GetTouch(i).position);
-						if(Physics.Raycast(ray2, out hit) && hit.transform.gameObject == lastGameObject)
+						Ray ray = camera.ScreenPointToRay((Vector3) Input.GetTouch(i).position);
+						if(Physics.Raycast(ray, out hit) && hit.transform.gameObject == lastGameObject)
 						{
 							if((bool) (hit.transform))
 							{
@@ -71,8 +70,8 @@ public class OnTouchDownUp : MonoBehaviour
 				}
 				else if(Input.GetTouch(i).phase == TouchPhase.Moved || Input.GetTouch(i).phase == TouchPhase.Stationary)
 				{
-					Ray ray3 = camera.ScreenPointToRay((Vector3) Input.GetTouch(i).position);
-					if(Physics.Raycast(ray3, out hit))
+					Ray ray = camera.ScreenPointToRay((Vector3) Input.GetTouch(i).position);
+					if(Physics.Raycast(ray, out hit))
 					{
 						if((bool) (lastGameObject))
 						{

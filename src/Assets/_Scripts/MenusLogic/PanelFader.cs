@@ -31,7 +31,7 @@ public class PanelFader : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Material val = null;
+		Material material = null;
 		if(isAppearing)
 		{
 			bool allFull = true;
@@ -40,22 +40,20 @@ public class PanelFader : MonoBehaviour
 				objectsToFade[i].gameObject.active = true;
 				if(useSharedMaterials)
 				{
-					val = objectsToFade[i].sharedMaterial;
+					material = objectsToFade[i].sharedMaterial;
 				}
 				else
 				{
-					val = objectsToFade[i].material;
+					material = objectsToFade[i].material;
 				}
-				float num = val.color.a + fadeInSpeed * Time.deltaTime;
-				Color color = val.color;
-				color.a = num;
-				val.color = color;
-				if(!(val.color.a < maxAlpha))
+				Color color = material.color;
+				color.a += fadeInSpeed * Time.deltaTime;
+				material.color = color;
+				if(!(material.color.a < maxAlpha))
 				{
-					float num3 = maxAlpha;
-					Color color3 = val.color;
-					color3.a = num3;
-					val.color = color3;
+					color = material.color;
+					color.a = maxAlpha;
+					material.color = color;
 				}
 				else allFull = false;
 			}
@@ -73,22 +71,20 @@ public class PanelFader : MonoBehaviour
 			{
 				if(useSharedMaterials)
 				{
-					val = objectsToFade[i].sharedMaterial;
+					material = objectsToFade[i].sharedMaterial;
 				}
 				else
 				{
-					val = objectsToFade[i].material;
+					material = objectsToFade[i].material;
 				}
-				float num5 = val.color.a - fadeOutSpeed * Time.deltaTime;
-				Color color5 = val.color;
-				color5.a = num5;
-				val.color = color5;
-				if(!(val.color.a > minAlpha))
+				Color color = material.color;
+				color.a -= fadeOutSpeed * Time.deltaTime;
+				material.color = color;
+				if(!(material.color.a > minAlpha))
 				{
-					float num7 = minAlpha;
-					Color color7 = val.color;
-					color7.a = num7;
-					val.color = color7;
+					color = material.color;
+					color.a = minAlpha;
+					material.color = color;
 					objectsToFade[i].gameObject.active = false;
 				}
 				else allZero = false;
@@ -105,22 +101,21 @@ public class PanelFader : MonoBehaviour
 
 	public virtual void SetOff()
 	{
-		Material val = null;
+		Material material = null;
 		for(int i = 0; i < objectsToFade.Length; i = checked(i + 1))
 		{
 
 			if(useSharedMaterials)
 			{
-				val = objectsToFade[i].sharedMaterial;
+				material = objectsToFade[i].sharedMaterial;
 			}
 			else
 			{
-				val = objectsToFade[i].material;
+				material = objectsToFade[i].material;
 			}
-			float num = minAlpha;
-			Color color = val.color;
-			color.a = num;
-			val.color = color;
+			Color color = material.color;
+			color.a = minAlpha;
+			material.color = color;
 			objectsToFade[i].gameObject.active = false;
 		}
 		gameObject.active = false;
@@ -130,21 +125,20 @@ public class PanelFader : MonoBehaviour
 
 	public virtual void SetOn()
 	{
-		Material val = null;
+		Material material = null;
 		for(int i = 0; i < objectsToFade.Length; i = checked(i + 1))
 		{
 			if(useSharedMaterials)
 			{
-				val = objectsToFade[i].sharedMaterial;
+				material = objectsToFade[i].sharedMaterial;
 			}
 			else
 			{
-				val = objectsToFade[i].material;
+				material = objectsToFade[i].material;
 			}
-			float num = maxAlpha;
-			Color color = val.color;
-			color.a = num;
-			val.color = color;
+			Color color = material.color;
+			color.a = maxAlpha;
+			material.color = color;
 			objectsToFade[i].gameObject.active = true;
 		}
 		gameObject.active = true;
