@@ -28,10 +28,10 @@ public class UpgradeConfigurer : ButtonListener {
 	
 	public virtual void  Awake (){
 		upgradeManager.Awake();	
-		shieldsUpgr = upgradeManager.upgrades[ 0 ] as Upgrade;
-		energyUpgr = upgradeManager.upgrades[ 1 ] as Upgrade;
-		magnetUpgr = upgradeManager.upgrades[ 2 ] as Upgrade;
-		agilityUpgr = upgradeManager.upgrades[ 3 ] as Upgrade;
+		shieldsUpgr = upgradeManager.upgrades[ 0 ];
+		energyUpgr = upgradeManager.upgrades[ 1 ];
+		magnetUpgr = upgradeManager.upgrades[ 2 ];
+		agilityUpgr = upgradeManager.upgrades[ 3 ];
 		SetupLevelBars();
 		SetupPrices();
 	}

@@ -100,7 +100,7 @@ public class AchievementsManager : StateChangeListener
                 if (currentValue[0] >= goalValue[0])
                 {
                     isCompleted[0] = true;
-                    if ((bool)externalManagerIngame)
+                    if (externalManagerIngame)
                         externalManagerIngame.submitAchievement(id);
                 }
                 else

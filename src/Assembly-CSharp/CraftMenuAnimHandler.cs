@@ -12,7 +12,7 @@ public class CraftMenuAnimHandler : MonoBehaviour
 
     public virtual void AnimateGetOut()
     {
-        if ((bool)animation)
+        if (animation)
             animation.Play("menucraft_getout");
     }
 

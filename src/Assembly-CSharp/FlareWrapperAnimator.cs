@@ -26,7 +26,7 @@ public class FlareWrapperAnimator : MonoBehaviour
 
     public virtual void Update()
     {
-        if ((bool)gameStateManager)
+        if (gameStateManager)
         {
             if (gameStateManager.GetGameState() == GameStates.dash)
                 transform.localScale = new Vector3(defaultScale + dashScaleChange, defaultScale + dashScaleChange, defaultScale + dashScaleChange);

@@ -72,7 +72,7 @@ public class GameStateManager : MonoBehaviour
             }
             
             wasAwaken = true;
-            if ((bool)GameObject.Find("MusicPlayer"))
+            if (GameObject.Find("MusicPlayer"))
                 musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
         }
     }
@@ -134,9 +134,9 @@ public class GameStateManager : MonoBehaviour
     public virtual void SetPoints(int _p)
     {
         points = _p;
-        if ((bool)tridgui)
+        if (tridgui)
             tridgui.ChangeScore(points);
-        if ((bool)statsManager)
+        if (statsManager)
         {
             statsManager.raceStats.SetScore(points);
             statsManager.overallStats.TrySetHiScore(points);
@@ -150,26 +150,26 @@ public class GameStateManager : MonoBehaviour
     {
         if (_l <= initialLife && _l >= 0)
         {
-            if ((bool)tridgui && _l < life)
+            if (tridgui && _l < life)
                 tridgui.ReduceShields(_l);
-            else if ((bool)tridgui && _l > life)
+            else if (tridgui && _l > life)
                 tridgui.IncreaseShields(_l);
             
             life = _l;
         }
         
-        if (life <= 1 && (bool)sideCaptions)
+        if (life <= 1 && sideCaptions)
         {
             sideCaptions.SetDefaultCaption("shieldslow");
             sideCaptions.SetCaption("shieldslow", 1);
         }
         else
         {
-            if (life == 2 && (bool)sideCaptions)
+            if (life == 2 && sideCaptions)
                 sideCaptions.ResetDefaultCaption();
         }
         
-        if ((bool)damagePanelController)
+        if (damagePanelController)
         {
             if (life <= 0)
                 damagePanelController.SetDead();
@@ -199,11 +199,11 @@ public class GameStateManager : MonoBehaviour
     {
         currentGameState = state;
         for (var i = 0; i < stateChangeListeners.Length; i++)
-            if ((bool)stateChangeListeners[i])
+            if (stateChangeListeners[i])
                 stateChangeListeners[i].OnStateChange(currentGameState);
-        if (!(bool)musicPlayer && (bool)GameObject.Find("MusicPlayer"))
+        if (!musicPlayer && GameObject.Find("MusicPlayer"))
             musicPlayer = (MusicPlayer)GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer));
-        if (!(bool)musicPlayer)
+        if (!musicPlayer)
             return;
         if (currentGameState == GameStates.startgame)
         {
@@ -294,7 +294,7 @@ public class GameStateManager : MonoBehaviour
             lifeBonusCollected = 0;
             AddLife(1);
             statsManager.overallStats.AddCraftRepairs();
-            if ((bool)musicPlayer)
+            if (musicPlayer)
                 musicPlayer.PlaySound(15);
             return true;
         }

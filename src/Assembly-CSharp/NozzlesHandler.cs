@@ -29,7 +29,7 @@ public class NozzlesHandler : MonoBehaviour
         myNozzles = new UnityScript.Lang.Array();
         foreach (Transform child in transform)
         {
-            if ((bool)child.GetComponent(typeof(TrailRenderer)))
+            if (child.GetComponent(typeof(TrailRenderer)))
             {
                 myNozzles.Push(child.GetComponent(typeof(TrailRenderer)));
             }
@@ -40,7 +40,7 @@ public class NozzlesHandler : MonoBehaviour
 
     public virtual void Update()
     {
-        if ((bool)gameStateManager && gameStateManager.GetGameState() != currentGameState)
+        if (gameStateManager && gameStateManager.GetGameState() != currentGameState)
         {
             currentGameState = gameStateManager.GetGameState();
             SetNozzlesParams(currentGameState);
@@ -56,7 +56,7 @@ public class NozzlesHandler : MonoBehaviour
             renderer.time = parameters.time;
             renderer.startWidth = parameters.startWidth;
             renderer.endWidth = parameters.endWidth;
-            ((Renderer)renderer).material.SetColor("_TintColor", parameters.tintColor);
+            renderer.material.SetColor("_TintColor", parameters.tintColor);
         }
     }
 

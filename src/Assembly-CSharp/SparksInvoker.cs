@@ -27,13 +27,13 @@ public class SparksInvoker : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider other)
     {
-        if ((bool)sparks)
+        if (sparks)
             sparksShouldEmit = true;
     }
 
     public virtual void OnTriggerExit()
     {
-        if ((bool)sparks)
+        if (sparks)
             sparksShouldEmit = false;
     }
 

@@ -59,7 +59,7 @@ public class DeadObjectController : MonoBehaviour {
 	
 	public virtual void ResetCracks () {
 		foreach (Transform child in transform) {
-			if((DeadPieceController)child.GetComponent(typeof(DeadPieceController))){
+			if(child.GetComponent(typeof(DeadPieceController))){
 				((DeadPieceController)child.GetComponent(typeof(DeadPieceController))).ResetCrack();
 			}
 		}

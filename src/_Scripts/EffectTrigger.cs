@@ -29,11 +29,11 @@ public class EffectTrigger : MonoBehaviour {
 			deadObjectInstance = (GameObject)Instantiate(deadObject, transform.position, deadObject.transform.rotation);
 			deadObjectInstance.SetActiveRecursively(false);
 		}
-		if(deadObjectInstance && (AwesomeActivator)deadObjectInstance.GetComponent(typeof(AwesomeActivator))){
-			deadObjectActivator = ( (AwesomeActivator)deadObjectInstance.GetComponent(typeof(AwesomeActivator)) as AwesomeActivator);
+		if(deadObjectInstance && deadObjectInstance.GetComponent(typeof(AwesomeActivator))){
+			deadObjectActivator = (AwesomeActivator)deadObjectInstance.GetComponent(typeof(AwesomeActivator));
 		}
-		if(deadObjectInstance && (DeadObjectController)deadObjectInstance.GetComponent(typeof(DeadObjectController))){
-			deadObjectController = ( (DeadObjectController)deadObjectInstance.GetComponent(typeof(DeadObjectController)) as DeadObjectController);
+		if(deadObjectInstance && deadObjectInstance.GetComponent(typeof(DeadObjectController))){
+			deadObjectController = (DeadObjectController)deadObjectInstance.GetComponent(typeof(DeadObjectController));
 		}
 		
 		if(floatingText){

@@ -8,11 +8,11 @@ public class ButtonWithChoice
     public string buttonChoice;
     public int buttonChoiceID;
 
-    public ButtonWithChoice(string id, string choice, object choiceID)
+    public ButtonWithChoice(string id, string choice, int choiceID)
     {
         this.buttonID = id;
         this.buttonChoice = choice;
-        this.buttonChoiceID = (int)choiceID;
+        this.buttonChoiceID = choiceID;
     }
 
 }

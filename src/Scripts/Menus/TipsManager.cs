@@ -8,7 +8,7 @@ public class TipsManager : MonoBehaviour {
 	private GameStateManager gameStateManager;
 
 	public virtual void Awake () {
-		gameStateManager = (GameStateManager) ((GameObject) GameObject.Find("GameManager")).GetComponent(typeof(GameStateManager));
+		gameStateManager = (GameStateManager) GameObject.Find("GameManager").GetComponent(typeof(GameStateManager));
 		if (mainMenuManager) {
 			mainMenuManager.Awake();
 		}

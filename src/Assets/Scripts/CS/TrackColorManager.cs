@@ -56,8 +56,8 @@ public class TrackColorManager : MonoBehaviour {
 				float sVS = 1;
 				if(trans.GetComponent<TrackColorSettings>())
 				{
-					sVM = (trans.GetComponent<TrackColorSettings>() as TrackColorSettings).colorValMultiplier;
-					sVS = (trans.GetComponent<TrackColorSettings>() as TrackColorSettings).colorSatMultiplier;
+					sVM = trans.GetComponent<TrackColorSettings>().colorValMultiplier;
+					sVS = trans.GetComponent<TrackColorSettings>().colorSatMultiplier;
 				}
 				if(!collorableMaterials.ContainsKey(trans.renderer.sharedMaterial.name))
 				{

@@ -9,7 +9,7 @@ public class TrackMovementForTrails : MonoBehaviour {
 	
 	public virtual void Awake()
 	{
-		gameStateManager = (GetComponent<TrackScroller>() as TrackScroller).gameStateManager;
+		gameStateManager = GetComponent<TrackScroller>().gameStateManager;
 		myTransform = transform;
 	}
 

@@ -13,11 +13,11 @@ public class SpecialMother : MonoBehaviour
     public virtual void Awake ()
 	{
 		int i = 0;
-		while (((System.Array)achtungs).Length > i) {
+		while (achtungs.Length > i) {
 			achtungs[i].AwakeMe((Mother) GetComponent(typeof(Mother)), gameStateManager, sideCaptionsController);
 			i++;
 		}
-        int a = UnityEngine.Random.Range(0, ((System.Array) achtungs).Length);
+        int a = UnityEngine.Random.Range(0, achtungs.Length);
         currentAchtung = achtungs[a];
         currentAchtung.setActive(true);
 	}
@@ -29,7 +29,7 @@ public class SpecialMother : MonoBehaviour
 			currentAchtung.UpdateMe();
 			if (!currentAchtung.isActive())
 			{
-				int i = UnityEngine.Random.Range(0, ((System.Array) achtungs).Length);
+				int i = UnityEngine.Random.Range(0, achtungs.Length);
 				currentAchtung = achtungs[i];
 				currentAchtung.setActive(true);
 			}

@@ -60,21 +60,21 @@ public class OverallGameStats
 	
 	public virtual void LoadStats()
 	{
-		sumScore = (int) PlayerPrefs.GetInt("sumScore");
-		hiScore = (int) PlayerPrefs.GetInt("hiScore");
-		energyCells = (int) PlayerPrefs.GetInt("energyCells");
-		maxSpeedMultiplied = (float) PlayerPrefs.GetFloat("maxSpeedMultiplied");
-		barriers = (int) PlayerPrefs.GetInt("barriers");
-		craftCrashes = (int) PlayerPrefs.GetInt("craftCrashes");
-		minutesInDash = (float) PlayerPrefs.GetFloat("minutesInDash");
-		minutesInSlomo = (float) PlayerPrefs.GetFloat("minutesInSlomo");
-        objectivesSets = (int) PlayerPrefs.GetInt("objectivesSets");
-        totalObjectivesSets = (int) PlayerPrefs.GetInt("totalObjectivesSets");
-        myCredits = (int) PlayerPrefs.GetInt("myCredits");
-        playHours = (float) PlayerPrefs.GetFloat("playHours");
-        shouldersMinutes = (float) PlayerPrefs.GetFloat("shouldersMinutes");
-        craftRepairs = (int) PlayerPrefs.GetInt("craftRepairs");
-        upgradesCount = (int) PlayerPrefs.GetInt("upgradesCount");
+		sumScore = PlayerPrefs.GetInt("sumScore");
+		hiScore = PlayerPrefs.GetInt("hiScore");
+		energyCells = PlayerPrefs.GetInt("energyCells");
+		maxSpeedMultiplied = PlayerPrefs.GetFloat("maxSpeedMultiplied");
+		barriers = PlayerPrefs.GetInt("barriers");
+		craftCrashes = PlayerPrefs.GetInt("craftCrashes");
+		minutesInDash = PlayerPrefs.GetFloat("minutesInDash");
+		minutesInSlomo = PlayerPrefs.GetFloat("minutesInSlomo");
+        objectivesSets = PlayerPrefs.GetInt("objectivesSets");
+        totalObjectivesSets = PlayerPrefs.GetInt("totalObjectivesSets");
+        myCredits = PlayerPrefs.GetInt("myCredits");
+        playHours = PlayerPrefs.GetFloat("playHours");
+        shouldersMinutes = PlayerPrefs.GetFloat("shouldersMinutes");
+        craftRepairs = PlayerPrefs.GetInt("craftRepairs");
+        upgradesCount = PlayerPrefs.GetInt("upgradesCount");
     }
 	
 	public virtual void SaveStats()
@@ -236,7 +236,7 @@ public class OverallGameStats
 	
 	public virtual float GetObjectivesProgress()
 	{
-        return (totalObjectivesSets != 0 && objectivesSets != 0) ? (Mathf.Round((100f * objectivesSets) / ((float) (totalObjectivesSets) * 1.0f))) : 0;
+        return (totalObjectivesSets != 0 && objectivesSets != 0) ? (Mathf.Round((100f * objectivesSets) / totalObjectivesSets)) : 0;
 	}
 
 	public virtual int GetMyCredits()

@@ -33,7 +33,7 @@ public class EnergyBarController : MonoBehaviour
 			singleBars[i] = t;
 			i = checked(i + 1);
 		}
-		howManyStates = checked(((System.Array) singleBars).Length * singleBarStates);
+		howManyStates = checked(singleBars.Length * singleBarStates);
 		wasAwaken = true;
 	}
 
@@ -55,7 +55,7 @@ public class EnergyBarController : MonoBehaviour
 
 		localMaxIndex = localMaxStates / singleBarStates;
 
-		for(int i = localMaxIndex; i < ((System.Array) singleBars).Length; i = checked(i + 1))
+		for(int i = localMaxIndex; i < singleBars.Length; i = checked(i + 1))
 		{
 			singleBars[i].gameObject.active = false;
 		}
@@ -72,7 +72,7 @@ public class EnergyBarController : MonoBehaviour
 			offset.y = 0;
 			singleBars[i].renderer.material.mainTextureOffset = offset;
 		}
-		if(numberOfFullBars < ((System.Array) singleBars).Length)
+		if(numberOfFullBars < singleBars.Length)
 		{
 			Vector2 offset = singleBars[numberOfFullBars].renderer.material.mainTextureOffset;
 			offset.y = texSingleOffset * checked(singleBarStates - currentStates % singleBarStates) - texSingleOffset;

@@ -15,7 +15,7 @@ public class IngameMenuManager : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		if((bool) (GameObject.Find("MusicPlayer")))
+		if(GameObject.Find("MusicPlayer"))
 		{
 			musicPlayer = (MusicPlayer) (GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer)));
 		}
@@ -54,14 +54,14 @@ public class IngameMenuManager : MonoBehaviour
 		}
 		case "menu":
 		{
-			if(!(bool) (musicPlayer))
+			if(!musicPlayer)
 			{
-				if((bool) (GameObject.Find("MusicPlayer")))
+				if(GameObject.Find("MusicPlayer"))
 				{
 					musicPlayer = (MusicPlayer) (GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer)));
 				}
 			}
-			if((bool) (musicPlayer))
+			if(musicPlayer)
 			{
 				musicPlayer.MusicFadeOut();
 				musicPlayer.MusicFadeIn(21);
@@ -75,14 +75,14 @@ public class IngameMenuManager : MonoBehaviour
 		case "menu_perks":
 		{
 			PlayerPrefs.SetInt("showPerks", 1);
-			if(!(bool) (musicPlayer))
+			if(!musicPlayer)
 			{
-				if((bool) (GameObject.Find("MusicPlayer")))
+				if(GameObject.Find("MusicPlayer"))
 				{
 					musicPlayer = (MusicPlayer) (GameObject.Find("MusicPlayer").GetComponent(typeof(MusicPlayer)));
 				}
 			}
-			if((bool) (musicPlayer))
+			if(musicPlayer)
 			{
 				musicPlayer.MusicFadeOut();
 				musicPlayer.MusicFadeIn(21);
@@ -100,7 +100,7 @@ public class IngameMenuManager : MonoBehaviour
 
 	public virtual void CheckExternalStuff()
 	{
-		if((bool) (externalManagerIngame))
+		if(externalManagerIngame)
 		{
 			if(gameStateManager.GetGameState() == GameStates.endgame)
 			{
@@ -110,7 +110,7 @@ public class IngameMenuManager : MonoBehaviour
 				}
 			}
 		}
-		if((bool) (externalManagerIngame))
+		if(externalManagerIngame)
 		{
 			externalManagerIngame.hideBan2();
 		}

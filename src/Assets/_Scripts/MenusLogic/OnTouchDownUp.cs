@@ -23,7 +23,7 @@ public class OnTouchDownUp : MonoBehaviour
 		{
 			if(Input.GetTouch(i).phase == TouchPhase.Began)
 			{
-				Ray ray = camera.ScreenPointToRay((Vector3) Input.GetTouch(i).position);
+				Ray ray = camera.ScreenPointToRay(Input.GetTouch(i).position);
 				if(Physics.Raycast(ray, out hit))
 				{
 					// this is mouse down simulation
@@ -40,14 +40,14 @@ public class OnTouchDownUp : MonoBehaviour
 
 				if(Input.GetTouch(i).phase == TouchPhase.Ended)
 				{
-					if((bool) (camera))
+					if(camera)
 					{
-						Ray ray = camera.ScreenPointToRay((Vector3) Input.GetTouch(i).position);
+						Ray ray = camera.ScreenPointToRay(Input.GetTouch(i).position);
 						if(Physics.Raycast(ray, out hit) && hit.transform.gameObject == lastGameObject)
 						{
-							if((bool) (hit.transform))
+							if(hit.transform)
 							{
-								if((bool) (hit.transform.gameObject))
+								if(hit.transform.gameObject)
 								{
 									hit.transform.gameObject.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
 									hit.transform.gameObject.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
@@ -58,9 +58,9 @@ public class OnTouchDownUp : MonoBehaviour
 						}
 						else if(!RuntimeServices.EqualityOperator(lastHit, null))
 						{
-							if((bool) (lastHit.transform))
+							if(lastHit.transform)
 							{
-								if((bool) (lastHit.transform.gameObject))
+								if(lastHit.transform.gameObject)
 								{
 									lastHit.transform.gameObject.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
 								}
@@ -70,10 +70,10 @@ public class OnTouchDownUp : MonoBehaviour
 				}
 				else if(Input.GetTouch(i).phase == TouchPhase.Moved || Input.GetTouch(i).phase == TouchPhase.Stationary)
 				{
-					Ray ray = camera.ScreenPointToRay((Vector3) Input.GetTouch(i).position);
+					Ray ray = camera.ScreenPointToRay(Input.GetTouch(i).position);
 					if(Physics.Raycast(ray, out hit))
 					{
-						if((bool) (lastGameObject))
+						if(lastGameObject)
 						{
 							if(hit.transform.gameObject == lastGameObject)
 							{
@@ -81,13 +81,13 @@ public class OnTouchDownUp : MonoBehaviour
 								hit.transform.gameObject.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
 								lastHit = hit;
 							}
-							else if((bool) (lastGameObject) && hit.transform.gameObject != lastGameObject)
+							else if(lastGameObject && hit.transform.gameObject != lastGameObject)
 							{
 								lastGameObject.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
 							}
 						}
 					}
-					else if((bool) (lastGameObject))
+					else if(lastGameObject)
 					{
 						lastGameObject.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
 						lastGameObject = null;
