@@ -88,7 +88,7 @@ public class SettingsManager : MonoBehaviour
 		skin1ID = 0;
 		skin2ID = 0;
 		skin3ID = 0;
-		iControlsScheme = 0;
+		iControlsScheme = ControlSchemes.tilt;
 		
 		SetupButtons();
 	}

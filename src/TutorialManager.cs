@@ -107,21 +107,21 @@ public class TutorialManager : ButtonListener {
 		
 		switch( settingsManager.iControlsScheme )
 		{
-			case 0:
+			case ControlSchemes.tilt:
 				
 				pages[ 0 ] = page1_tilt.GetComponent( typeof( PanelFader ) ) as PanelFader;
 				page1_tilt.gameObject.SetActiveRecursively( true );
 			
 				break;
 		
-			case 1:
+			case ControlSchemes.touch:
 			
 				pages[ 0 ] = page1_touch.GetComponent( typeof( PanelFader ) ) as PanelFader;		
 				page1_touch.gameObject.SetActiveRecursively( true );
 				
 				break;
 			
-			case 2:
+			case ControlSchemes.slide:
 			
 				pages[ 0 ] = page1_slide.GetComponent( typeof( PanelFader ) ) as PanelFader;
 				page1_slide.gameObject.SetActiveRecursively( true );

@@ -43,11 +43,11 @@ public class ControlsManager : MonoBehaviour
 		
 		if ( controlsMethod != ControlsMethods.computer )
 		{
-			if ( settingsManager.iControlsScheme == 0 )
+			if ( settingsManager.iControlsScheme == ControlSchemes.tilt )
 				controlsMethod = ControlsMethods.tilt;
-			else if ( settingsManager.iControlsScheme == 1 )
+			else if ( settingsManager.iControlsScheme == ControlSchemes.touch )
 				controlsMethod = ControlsMethods.touch;
-			else if(settingsManager.iControlsScheme == 2)
+			else if(settingsManager.iControlsScheme == ControlSchemes.slide)
 				controlsMethod = ControlsMethods.slide;
 		}
 	}

@@ -54,7 +54,7 @@ public class SpecialStatesManager : MonoBehaviour
         tridgui.SetupEnergy(maxEnergy, initialEnergy);
         if (settingsManager && dashAlternative && slomoAlternative)
         {
-            if (settingsManager.iControlsScheme == 2)
+            if (settingsManager.iControlsScheme == ControlSchemes.slide)
             {
                 dashButton.gameObject.SetActiveRecursively(false);
                 slomoButton.gameObject.SetActiveRecursively(false);
