@@ -1,8 +1,5 @@
 using System;
-using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class EnergyBarController : MonoBehaviour
